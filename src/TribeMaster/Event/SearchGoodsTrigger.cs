@@ -1,0 +1,73 @@
+using System.Collections.Generic;
+using UnityEngine;
+using TribeMaster.Data;
+using TribeMaster.Conf;
+
+namespace TribeMaster.Event
+{
+	public class SearchGoodsTrigger : CommonTrigger
+	{
+		public SearchGoodsTrigger(TribeInfo tribe, IEventManager manager) : 
+		base (tribe, manager)
+		{
+
+		}
+
+
+		protected override void OnWork()
+		{
+		    // A search growth of zero stops the search entirely, whatever search points are left.
+		    if (_tribe_info.GetSearchGrow() == 0)
+		        return;
+
+			ConfManager mgr = ConfManager.Instance;
+			int fortune = _tribe_info.Fortune.Value;
+			TribeFortune conf = mgr.GetTribeFortune(fortune);
+			GoodsInfo goods = _tribe_info.GoodsInfo;
+            int left = conf.goods_search;
+            // Unused search points must reach the fortune level's goods_search cost, e.g. Search
+            // 30 with UseSearch 25 and a cost of 10 does not fire.
+            float total = _tribe_info.Search.Value - goods.UseSearch;
+            if (total < left)
+                return;
+
+	        RandomGoods conf1 = GetRandomGoods(false);
+	        if (conf1 == null)
+	            return;
+
+            List<GoodsItem> confs = new List<GoodsItem>();
+			// Only goods of the rolled type that the tribe does not own yet are candidates; if
+			// none are left, no points are spent.
+			foreach(GoodsItem item in mgr.GoodsItem2s[conf1.type])
+            {
+				if (!goods.IsExist(item.id))
+					confs.Add(item);
+            }
+            if (confs.Count == 0)
+                return;
+
+            GoodsItem conf2 = confs[mgr.Random(0, confs.Count)];
+            // The cost is passed to AddGoods here rather than added to UseSearch directly.
+            goods.AddGoods(conf2.id, left);
+
+            EventInfo info = _event_manager.AllocEvent();
+            info._name = "SearchGoods";
+            info._args["id"] = conf2.id;
+            _event_manager.AppendEvent(info);
+
+			// Types 1 and 2 count toward achievement stats 5 and 6; any other type adds no stat.
+			switch (conf2.type)
+			{
+			case 1:
+				GameControl.Instance.AchievManager.AddStat(5, 1);
+				break;
+			case 2:
+				GameControl.Instance.AchievManager.AddStat(6, 1);
+				break;
+			}
+        }
+
+
+
+	}
+}
