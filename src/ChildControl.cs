@@ -27,7 +27,7 @@ public class ChildControl : FormControl
         _child_count = 0;
         // Read once in Awake, so a change to the effect is only seen after the window is made
         // again.
-        _inherit_rate = GameControl.Instance.AchievManager.GetEffect(EfficaType.ChildInheirRate);
+        _inherit_rate = GameControl.Instance.AchievManager.GetEffect((int)EffectType.Inherit);
     }
 
     //-------------------------------------------------------------------------

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using TribeMaster.Event;
-using TribeMaster.Event.Handler;
 
 /// <summary>
 /// Plays queued events as pop-ups one at a time, pausing the stage while they run, and pools

@@ -2,8 +2,6 @@ using TribeMaster.Base;
 using UnityEngine;
 using UnityEngine.UI;
 
-public delegate void OnListLoad(ref int cur_count, ref float tmp_height);
-
 public class ListControl : MonoBehaviour
 {
     public float Spacing;

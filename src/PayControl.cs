@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public delegate void PayCallback(int id, PayResult result);
-
 public class PayData
 {
     private int _id;

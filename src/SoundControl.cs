@@ -1,14 +1,5 @@
 using UnityEngine;
 
-//播放类型
-public enum PlayType
-{
-    None = 0,
-    Order = 1,
-    Repeat,
-    Random,
-}
-
 public class SoundControl : MonoBehaviour
 {
     private static string EffctKey = "Effct";

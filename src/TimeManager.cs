@@ -3,9 +3,7 @@ using System;
 using System.Collections.Generic;
 
 using TribeMaster.Base;
-using TribeMaster.Core;
 using TribeMaster.Conf;
-using TribeMaster.Witch;
 
 // 时间管理
 public class TimeManager : ITimeManager

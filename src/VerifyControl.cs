@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using TribeMaster.Core;
 
 // 验证控制器
 public class VerifyControl : FormControl

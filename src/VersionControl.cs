@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using TribeMaster.Core;
 
 // 版本控制器
 public class VersionControl : FormControl

@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 
 using TribeMaster.Conf;
-using TribeMaster.Core;
 
 // 显示控制器
 public class ViewControl : MonoBehaviour

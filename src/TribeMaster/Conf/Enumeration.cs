@@ -189,6 +189,14 @@ namespace TribeMaster.Conf
         /// 城市吸收率
         /// </summary>
         Cimpact = 15,
+        /// <summary>
+        /// 工作上限
+        /// </summary>
+        WorkLimit = 16,
+        /// <summary>
+        /// 基础速度
+        /// </summary>
+        Bspeed = 17,
 
         /// <summary>
         /// 野胞等级
@@ -239,6 +247,22 @@ namespace TribeMaster.Conf
         /// 城市吸收率
         /// </summary>
         CimpactD = 115,
+        /// <summary>
+        /// 初始威望
+        /// </summary>
+        ReputeAll = 203,
+        /// <summary>
+        /// 初始体力
+        /// </summary>
+        PhysicAll = 204,
+        /// <summary>
+        /// 初始智慧
+        /// </summary>
+        WisdomAll = 205,
+        /// <summary>
+        /// 初始城市吸收率
+        /// </summary>
+        CimpactAll = 215,
 
         /// <summary>
         /// 食用加成
@@ -479,5 +503,63 @@ namespace TribeMaster.Conf
         /// 通过劫掠获得
         /// </summary>
         Snatch = 5,
+    }
+    /// <summary>
+    /// 成就效果
+    /// </summary>
+    public static class EfficaType
+    {
+        /// <summary>
+        /// 开局等级
+        /// </summary>
+        public const int ActiveBornLevel = (int)EffectType.Blevel;
+    }
+    /// <summary>
+    /// 家族身份(Wife、Child同FigureKind，Uncle为新生儿年龄段)
+    /// </summary>
+    public enum SocialRank
+    {
+        Uncle = 1,
+        Wife = 3,
+        Child = 4
+    }
+    /// <summary>
+    /// 性别
+    /// </summary>
+    public static class Sex
+    {
+        public const int Male = 0;
+    }
+    /// <summary>
+    /// 工作领域
+    /// </summary>
+    public enum AllocType
+    {
+        Singing = 1,
+        Casting = 2,
+        Joiner = 3,
+        Healer = 4,
+        Searcher = 5
+    }
+    /// <summary>
+    /// 生育效果
+    /// </summary>
+    public enum KeyEffect
+    {
+        /// <summary>
+        /// 生育人数
+        /// </summary>
+        BORN_FEMALE_COUNT = 18,
+        /// <summary>
+        /// 生育加成
+        /// </summary>
+        BORN_ADD_RATE = 10018
+    }
+    /// <summary>
+    /// 年龄段(SectionAges的键)
+    /// </summary>
+    public enum SectionType
+    {
+        FERTILITY = 2
     }
 }

@@ -293,8 +293,8 @@ namespace TribeMaster.Data
                 sp += f.Fieldv / 100;
             }
 
-            // Study effect keys are the field key offset by STUDY_BASE.
-            int type = field + (int)KeyEffect.STUDY_BASE;
+            // Study effect keys are the field key offset by FieldToStudyDR.
+            int type = field + EffectConst.FieldToStudyDR;
             float sv = _tribe_info.GetEffect(type);
             sp *= 1 + sv / 100;
             return sp;
@@ -339,7 +339,7 @@ namespace TribeMaster.Data
                 {
                     continue;
                 }
-                type = f.Fieldt + (int)KeyEffect.STUDY_BASE;
+                type = f.Fieldt + EffectConst.FieldToStudyDR;
                 sv = _tribe_info.GetEffect(type);
                 if(_point_dict.ContainsKey(f.Fieldt))
                 {

@@ -211,8 +211,8 @@ namespace TribeMaster.Data
 			// The flat effect is added first, then the percent key (type + 10000) scales the sum.
 			// For example, a base of 80 plus 20 flat with +10% gives 110. The other growth getters
 			// follow the same pattern.
-			float o_food = CalcTvalue(1001, true) + GetEffect((int)EffectType.ObtFood);
-			o_food += o_food * (GetEffect((int)EffectType.ObtFood + 10000) / 100.0f);
+			float o_food = CalcTvalue(1001, true) + GetEffect((int)EffectType.Obtfood);
+			o_food += o_food * (GetEffect((int)EffectType.Obtfood + 10000) / 100.0f);
 
 			return o_food;
 		}
@@ -226,8 +226,8 @@ namespace TribeMaster.Data
 				// and figures.
 				u_food += GetCount(age) * age.food;
 			}
-			u_food += GetEffect((int)EffectType.UseFood);
-			u_food += u_food * (GetEffect((int)EffectType.UseFood + 10000) / 100.0f);
+			u_food += GetEffect((int)EffectType.Usefood);
+			u_food += u_food * (GetEffect((int)EffectType.Usefood + 10000) / 100.0f);
 
 			return u_food;
 		}
@@ -253,7 +253,7 @@ namespace TribeMaster.Data
 
 			// Uses the obtained-to-used food ratio. Zero consumption divides by zero, and the
 			// float result is then infinity or NaN.
-			FoodSection food_conf = ConfManager.Instance.GetSectionFood(grow / use, (int)_physic.Value);
+			SectionFood food_conf = ConfManager.Instance.GetSectionFood(grow / use, (int)_physic.Value);
 			grow = food_conf.physic + GetEffect((int)EffectType.Physic);
 
 			grow += grow * (GetEffect((int)EffectType.Physic + 10000) / 100.0f);
@@ -266,7 +266,7 @@ namespace TribeMaster.Data
 			float grow = CalcTvalue(1002, false);
 
 			// Divides by the total headcount; an empty tribe yields infinity or NaN.
-			QuizSection quiz_conf = ConfManager.Instance.GetSectionQuiz(grow / TotalCount, (int)_wisdom.Value);
+			SectionQuiz quiz_conf = ConfManager.Instance.GetSectionQuiz(grow / TotalCount, (int)_wisdom.Value);
 			grow = quiz_conf.wisdom + GetEffect((int)EffectType.Wisdom);
 
 			grow += grow * (GetEffect((int)EffectType.Wisdom + 10000) / 100.0f);
@@ -339,8 +339,8 @@ namespace TribeMaster.Data
 		public float GetSpower()
 		{
 			ConfManager conf_manager = ConfManager.Instance;
-			PhysicSection physic_conf = conf_manager.GetTribePhysic((int)_physic.Intv);
-			TrainSection train_conf = conf_manager.GetTribeTrain((int)_train.Intv);
+			TribePhysic physic_conf = conf_manager.GetTribePhysic((int)_physic.Intv);
+			TribeTrain train_conf = conf_manager.GetTribeTrain((int)_train.Intv);
 
 			float spower = physic_conf.single_power;
 			float rate = GetEffect((int)EffectType.Power + 10000) + train_conf.power_ratio;
@@ -372,8 +372,8 @@ namespace TribeMaster.Data
 		public void CalcPower()
 		{
 			ConfManager conf_manager = ConfManager.Instance;
-			PhysicSection physic_conf = conf_manager.GetTribePhysic((int)_physic.Intv);
-			TrainSection train_conf = conf_manager.GetTribeTrain((int)_train.Intv);
+			TribePhysic physic_conf = conf_manager.GetTribePhysic((int)_physic.Intv);
+			TribeTrain train_conf = conf_manager.GetTribeTrain((int)_train.Intv);
 
 			// 基础战斗力
 			float power = _member_info.GetCount(conf_manager.SectionAges[2]) * physic_conf.single_power;

@@ -16,7 +16,7 @@ namespace TribeMaster.Event
             : base(tribe, manager)
         {
             // Until the current year passes this global "MarryAge" value, named tribes from
-            // TribeItems are excluded when check is true.
+            // TribeItems are excluded when offen is true.
             _limit_year = ConfManager.Instance.GlobalInfos["MarryAge"];
         }
 
@@ -24,7 +24,7 @@ namespace TribeMaster.Event
         /// active also requires CanAction, which applies to the tribe starting the event. Status 0
         /// always excludes a tribe.
         /// </summary>
-        protected bool CanSocial(SocialData data, bool active, bool check)
+        protected bool CanSocial(SocialData data, bool active = true, bool offen = true)
         {
             if (data.Status == 0)
             {
@@ -34,7 +34,7 @@ namespace TribeMaster.Event
             {
                 return false;
             }
-            if (check)
+            if (offen)
             {
                 int year = _tribe_info.TimeManager.CurrentYear;
                 // The comparison is <=, so the exclusion still holds in the limit year itself.
@@ -121,15 +121,15 @@ namespace TribeMaster.Event
         }
 
         /// <summary>
-        /// With contain, the pick is from goods the tribe owns. Without it, the pick is from social
+        /// With export, the pick is from goods the tribe owns. Without it, the pick is from social
         /// goods it lacks. Returns -1 when there are none.
         /// </summary>
-        protected int RandomGoods(bool contain)
+        protected int RandomGoods(bool export)
         {
             ConfManager conf_manager = ConfManager.Instance;
             List<int> goods_set = new List<int>();
             GoodsInfo goods_info = _tribe_info.GoodsInfo;
-            if (contain)
+            if (export)
             {
                 var items = conf_manager.GoodsItem1s;
                 foreach (var goods_id in goods_info.GoodsSet)
@@ -162,12 +162,12 @@ namespace TribeMaster.Event
         /// <summary>
         /// Same as RandomGoods above, limited to one goods type.
         /// </summary>
-        protected int RandomGoods(int type, bool contain)
+        protected int RandomGoods(int type, bool export)
         {
             ConfManager conf_manager = ConfManager.Instance;
             List<int> goods_set = new List<int>();
             GoodsInfo goods_info = _tribe_info.GoodsInfo;
-            if (contain)
+            if (export)
             {
                 var items = conf_manager.GoodsItem1s;
                 foreach (var goods_id in goods_info.GoodsSet)
@@ -198,15 +198,15 @@ namespace TribeMaster.Event
         }
 
         /// <summary>
-        /// Picks a social tech the tribe has when contain is true, or lacks otherwise. Returns -1
+        /// Picks a social tech the tribe has when export is true, or lacks otherwise. Returns -1
         /// when the set is empty.
         /// </summary>
-        protected int RandomTech(bool contain)
+        protected int RandomTech(bool export)
         {
             ConfManager conf_manager = ConfManager.Instance;
             List<int> tech_set = new List<int>();
             TechInfo tech_info = _tribe_info.TechInfo;
-            if (contain)
+            if (export)
             {
                 var items = conf_manager.FieldTech1s;
                 foreach (var tech_id in tech_info.TechDict.Keys)
@@ -239,12 +239,12 @@ namespace TribeMaster.Event
         /// <summary>
         /// Same as RandomTech above, limited to one field.
         /// </summary>
-        protected int RandomTech(int field, bool contain)
+        protected int RandomTech(int field, bool export)
         {
             ConfManager conf_manager = ConfManager.Instance;
             List<int> tech_set = new List<int>();
             TechInfo tech_info = _tribe_info.TechInfo;
-            if (contain)
+            if (export)
             {
                 var items = conf_manager.FieldTech1s;
                 foreach (var tech_id in tech_info.TechDict.Keys)

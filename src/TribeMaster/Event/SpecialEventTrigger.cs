@@ -18,7 +18,7 @@ namespace TribeMaster.Event
         /// Takes the first band whose inclusive range holds value and rolls once against its rate;
         /// a failed roll stops the search, so later bands that overlap are never tried.
         /// </summary>
-        protected EventCalc CalcEvent(string name, int value)
+        protected EventCalc CalcEvent(string name, float value)
         {
             ConfManager conf = ConfManager.Instance;
             if (!conf.EventCalcs.ContainsKey(name)) { return null; }

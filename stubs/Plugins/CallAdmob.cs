@@ -1,0 +1,4 @@
+// Stand-in for the AdMob wrapper: the plain ad stand-in of CallAdvert.
+public class CallAdmob : CallAdvert
+{
+}
