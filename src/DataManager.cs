@@ -171,7 +171,7 @@ public class DataManager {
                 return null;
             }
 
-            data = RijndaelDecrypt(data, "");
+            data = RijndaelDecrypt(data, "PLACEHOLDER_KEY_0123456789ABCDEF");
             return data;
         }
 

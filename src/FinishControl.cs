@@ -63,8 +63,6 @@ public class FinishControl : FormControl
             _legend_id = litem.id;
         }
 
-        // This overrides the legend result above, so OnOKClick always takes the legend branch.
-        _legend_id = 1;
         _talk_coroutine = StartCoroutine(TalkThread(litem));
     }
 

@@ -84,21 +84,21 @@ public class RecomData
 
             name = table["name"].ToString();
 
-            if (table.ContainsKey("desc") == false)
+            if (table.ContainsKey("icon") == false)
             {
                 return null;
             }
 
             icon = table["icon"].ToString();
 
-            if (table.ContainsKey("url") == false)
+            if (table.ContainsKey("desc") == false)
             {
                 return null;
             }
 
             desc = table["desc"].ToString();
 
-            if (table.ContainsKey("icon") == false)
+            if (table.ContainsKey("url") == false)
             {
                 return null;
             }

@@ -64,7 +64,7 @@ public class OfferControl : FormControl
         var control = ConfManager.Instance;
         var info = StageManager.Instance.TribeInfo;
         // Days left in the year, so each chosen effect expires at year end.
-        int curr = info.TimeManager.GetDayByYear() - info.TimeManager.CurrentDay;
+        int curr = info.TimeManager.GetSurplusDay();
         foreach (int oid in _choose_set)
         {
             //获取项目

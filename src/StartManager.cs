@@ -12,7 +12,7 @@ public class StartManager : MonoBehaviour {
 	
 	public void OnStotyClick(){
 		SoundControl.Instance.PlayEffect( "ui_btn2" );
-		// Only story mode loads a saved game here; endless mode only sets the mode.
+		// Only story mode loads a saved game here; endless mode always starts a new game.
 		GameControl.Instance.SetMode( GameMode.Story );
 		InitData();
 	}
@@ -20,6 +20,7 @@ public class StartManager : MonoBehaviour {
 	public void OnEndlessClick(){
 		SoundControl.Instance.PlayEffect( "ui_btn2" );
 		GameControl.Instance.SetMode( GameMode.Endless );
+		GameControl.Instance.ChangeView( GameView.Create, 0 );
 	}
 	
 	public void OnAchievClick(){

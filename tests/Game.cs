@@ -49,6 +49,22 @@ public static class Game
         return host;
     }
 
+    /// <summary>
+    /// Queues an event as its trigger does and lets the event manager show it.
+    /// </summary>
+    public static void Raise(string name, params object[] args)
+    {
+        TribeMaster.Event.EventInfo info = StageManager.Instance.EventManager.AllocEvent();
+        info._name = name;
+        for (int i = 0; i < args.Length; i += 2)
+        {
+            info._args[args[i]] = args[i + 1];
+        }
+        StageManager.Instance.EventManager.AppendEvent(info);
+        StageManager.Instance.EventManager.Work();
+        Engine.Run(0.1f);
+    }
+
     public static string Do(Host host, string command)
     {
         return host.Execute(command);

@@ -149,6 +149,7 @@ namespace TribeMaster.Data
         /////////
         public void Reset()
         {
+            _record_dict.Clear();
         }
 
         //////////

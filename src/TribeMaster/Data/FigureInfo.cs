@@ -406,10 +406,11 @@ namespace TribeMaster.Data
                     {
                         if(fd.Fieldt == ad.Field && limit <= current - fd.Birth)
                         {
-                            // Once an allocation is open, the remaining figures in the loop still
-                            // match and raise OnAllocOpen again for the same allocation.
+                            // The first qualifying figure opens the allocation and raises
+                            // OnAllocOpen once.
                             ad.Open = 1;
                             DoNotifyEvent(OnAllocOpen, fd.ID);
+                            break;
                         }
                     }
                 }

@@ -85,9 +85,8 @@ namespace TribeMaster.Data
         public int Repute
         {
             get { return _repute.Value; }
-            // Passes the value to Change, which presumably applies it as a delta, not an
-            // assignment.
-            set { _repute.Change(value); }
+            // Sets the value, clamped to -100..100, so callers' += adds only the change.
+            set { _repute.Update(value); }
         }
         /// <summary>
         /// 友好关系

@@ -107,7 +107,7 @@ namespace TribeMaster.Event {
             int calc = conf_mgr.Random(0, 100);
             foreach(AnimalMove conf in animal_moves) {
                 if(calc < conf.weight) {
-                    return animal_moves[conf_mgr.Random(0, animal_moves.Count)];
+                    return conf;
                 } else {
                     calc -= conf.weight;
                 }

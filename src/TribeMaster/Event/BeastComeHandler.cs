@@ -206,7 +206,7 @@ namespace TribeMaster.Event {
             int calc = conf_mgr.Random(0, 100);
             foreach (BeastFight conf in beast_fight) {
                 if (calc < conf.weight) {
-                    return beast_fight[conf_mgr.Random(0, beast_fight.Count)];
+                    return conf;
                 } else {
                     calc -= conf.weight;
                 }

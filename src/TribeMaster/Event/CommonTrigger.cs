@@ -58,9 +58,8 @@ namespace TribeMaster.Event
                 {
                     continue;
                 }
-                // The existence check scans all GoodsItem1s, not just this kind's items, so one
-                // unowned item anywhere qualifies every kind.
-                foreach (GoodsItem goods in conf_mgr.GoodsItem1s.Values)
+                // Only a kind with an unowned item of its own qualifies.
+                foreach (GoodsItem goods in conf_mgr.GoodsItem2s[item.type])
                 {
                     if(!goods_info.IsExist(goods.id))
                     {
@@ -230,7 +229,7 @@ namespace TribeMaster.Event
                 {
                     continue;
                 }
-                foreach (BeastItem goods in conf_mgr.BeastItem1s.Values)
+                foreach (BeastItem goods in conf_mgr.BeastItem2s[item.kind])
                 {
                     if (!beast_info.IsOccur(goods.id))
                     {

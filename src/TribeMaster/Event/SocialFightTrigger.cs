@@ -41,13 +41,12 @@ namespace TribeMaster.Event
                 level = conf_manager.GetTribeLevel(item.Count).level;
                 foreach (var ano_item in _tribe_info.SocialInfo.SocialDict.Values)
                 {
-                    if (!CanSocial(ano_item, false, true))
+                    if (ano_item == item || !CanSocial(ano_item, false, true))
                     {
                         continue;
                     }
                     // The target's level must be at least other_limit below the attacker's. For
-                    // example, with other_limit 0, equal or weaker tribes qualify. Note that the
-                    // attacker itself is not excluded.
+                    // example, with other_limit 0, equal or weaker tribes qualify.
                     if (level - conf_manager.GetTribeLevel(ano_item.Count).level < calc.other_limit)
                     {
                         continue;

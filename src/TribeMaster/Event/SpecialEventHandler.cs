@@ -70,13 +70,13 @@ namespace TribeMaster.Event
         #endregion
 
         /// <summary>
-        /// Losing exactly the whole population ends the game; a loss of zero just closes; anything
-        /// else removes that many members, resets the job allocation and forces the allocation
-        /// screen, whose close button is hidden.
+        /// Losing every member, the count the trigger took the loss from, ends the game; a loss of
+        /// zero just closes; anything else removes that many members, resets the job allocation
+        /// and forces the allocation screen, whose close button is hidden.
         /// </summary>
         private void OnNoticeClick(int count)
         {
-            if (count == _tribe_info.TotalCount)
+            if (count == _tribe_info.MemberInfo.TotalCount)
             {
                 OnClick();
                 StageManager.Instance.HandleEnd(EndingType.Behit);
