@@ -34,11 +34,13 @@ namespace Example
             { "ActiveControl.IOSPromptText", "IOSActivePanel" },
         };
 
-        // Labels the layout shows on objects the code reads them from.
+        // Labels the layout shows on objects the code reads them from; a button field shows its
+        // name.
         private static readonly Dictionary<string, string> Labels = new Dictionary<string, string>()
         {
             { "RankControl.CountImage", "人口 排行" }, { "RankControl.ImpactImage", "影响力 排行" },
-            { "RankControl.PowerImage", "战力 排行" },
+            { "RankControl.PowerImage", "战力 排行" }, { "RankControl.EmptyText", "暂无排行" },
+            { "GoodsControl.EmptyText", "尚无物产" }, { "TechControl.EmptyText", "尚无技艺" },
         };
 
         // Colours set in the inspector.
@@ -138,9 +140,13 @@ namespace Example
                     continue;
                 }
                 Component value = Add(obj, field.FieldType);
-                if (Labels.ContainsKey(key))
+                if (value is Text && Labels.ContainsKey(key))
                 {
-                    Child(obj, "Text").AddComponent<Text>().text = Labels[key];
+                    ((Text)value).text = Labels[key];
+                }
+                else if (Labels.ContainsKey(key) || value is Button)
+                {
+                    Child(obj, "Text").AddComponent<Text>().text = Labels.ContainsKey(key) ? Labels[key] : field.Name;
                 }
                 field.SetValue(component, value);
                 Fill(value);
