@@ -65,6 +65,17 @@ public static class Game
         Engine.Run(0.1f);
     }
 
+    /// <summary>
+    /// The century flood comes: its narration is watched and its legend notice confirmed.
+    /// </summary>
+    public static void FloodEnding(Host host)
+    {
+        Raise("CenturyFlood");
+        Engine.Run(20);
+        Do(host, "FinishControl.OnOKClick");
+        Do(host, "NoticeControl.OnOKClick");
+    }
+
     public static string Do(Host host, string command)
     {
         return host.Execute(command);

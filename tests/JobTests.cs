@@ -348,10 +348,7 @@ public class JobTests
     public void LeavingAnEndingWithoutSavingStartsAfresh()
     {
         Host host = Game.NewStory();
-        Game.Raise("CenturyFlood");
-        Engine.Run(20);
-        Game.Do(host, "FinishControl.OnOKClick");
-        Game.Do(host, "NoticeControl.OnOKClick");
+        Game.FloodEnding(host);
         Assert.Contains("EndingPanel/DescText: 百年一遇的大洪水席卷了大地。\n    达成传说：洪水幸存", host.Show());
         Game.Do(host, "EndingManager.OnNoSaveClick");
         Assert.NotNull(Game.Shown<StartManager>());

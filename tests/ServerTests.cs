@@ -15,10 +15,7 @@ public class ServerTests
         string file = Path.Combine(Path.GetTempPath(), "tribemaster-tests", Guid.NewGuid().ToString("N") + ".json");
         using (new ScoreServer(new Uri(InfoControl.Instance.RankUrl).Port, file))
         {
-            Game.Raise("CenturyFlood");
-            Engine.Run(20);
-            Game.Do(host, "FinishControl.OnOKClick");
-            Game.Do(host, "NoticeControl.OnOKClick");
+            Game.FloodEnding(host);
             Game.Do(host, "EndingManager.OnDoSaveClick");
             Game.Do(host, "click 存入此位");
             Game.Do(host, "click 上传");
