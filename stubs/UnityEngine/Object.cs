@@ -141,7 +141,7 @@ namespace UnityEngine
 
     internal static class Messages
     {
-        private static readonly Dictionary<string, MethodInfo> _cache = new Dictionary<string, MethodInfo>();
+        private static readonly Dictionary<(Type, string), MethodInfo> _cache = new Dictionary<(Type, string), MethodInfo>();
 
         /// <summary>
         /// Calls a lifecycle method as Unity does: found by name at any access level, the most
@@ -150,9 +150,8 @@ namespace UnityEngine
         internal static void Send(Component target, string message)
         {
             Type type = target.GetType();
-            string key = type.AssemblyQualifiedName + ":" + message;
             MethodInfo method;
-            if (!_cache.TryGetValue(key, out method))
+            if (!_cache.TryGetValue((type, message), out method))
             {
                 for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
                 {
@@ -163,7 +162,7 @@ namespace UnityEngine
                         break;
                     }
                 }
-                _cache[key] = method;
+                _cache[(type, message)] = method;
             }
             if (method == null)
             {
