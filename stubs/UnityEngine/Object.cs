@@ -20,13 +20,9 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object
         {
             GameObject source = original as GameObject;
-            if (source == null && original is Component)
-            {
-                source = ((Component)(Object)original).gameObject;
-            }
             if (source == null)
             {
-                throw new ArgumentException("Instantiate: not a GameObject or Component");
+                throw new ArgumentException("Instantiate: not a GameObject");
             }
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
             GameObject copy = source.Clone(map);

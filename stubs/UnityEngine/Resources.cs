@@ -67,7 +67,7 @@ namespace UnityEngine
             foreach (string raw in lines)
             {
                 string line = raw.Trim();
-                if (line.Length == 0 || line.StartsWith("#"))
+                if (line.Length == 0)
                 {
                     continue;
                 }
