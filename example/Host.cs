@@ -20,6 +20,8 @@ namespace Example
             "quit               leave";
 
         private readonly GameObject _canvas;
+        // The game's components on screen, by object, while the screen is printed.
+        private Dictionary<GameObject, List<MonoBehaviour>> _scripts;
 
         /// <summary>
         /// Loads the scene: Awake as it becomes active, then one frame for Start.
@@ -160,6 +162,18 @@ namespace Example
         public string Show()
         {
             StringBuilder builder = new StringBuilder();
+            _scripts = new Dictionary<GameObject, List<MonoBehaviour>>();
+            foreach (MonoBehaviour component in _canvas.GetComponentsInChildren<MonoBehaviour>(false))
+            {
+                if (component.GetType().Assembly == typeof(GameControl).Assembly)
+                {
+                    if (!_scripts.ContainsKey(component.gameObject))
+                    {
+                        _scripts[component.gameObject] = new List<MonoBehaviour>();
+                    }
+                    _scripts[component.gameObject].Add(component);
+                }
+            }
             Print(_canvas.transform, builder);
             return builder.ToString().TrimEnd('\n');
         }
@@ -201,12 +215,9 @@ namespace Example
             {
                 builder.Append("[marked] ").Append(Label(obj)).Append('\n');
             }
-            foreach (MonoBehaviour component in obj.GetComponentsInChildren<MonoBehaviour>(false))
+            if (_scripts.ContainsKey(obj))
             {
-                if (component.gameObject == obj && component.GetType().Assembly == typeof(GameControl).Assembly)
-                {
-                    Handlers(component, builder);
-                }
+                _scripts[obj].ForEach(component => Handlers(component, builder));
             }
             if (Scene.Markers.Contains(obj) && node.childCount == 0)
             {

@@ -80,8 +80,6 @@ namespace UnityEngine.UI
             get { return _on_value_changed; }
         }
 
-        public float minValue { get; set; }
-
         /// <summary>
         /// Clamps the value again, as Unity's slider does.
         /// </summary>
@@ -96,14 +94,14 @@ namespace UnityEngine.UI
         }
 
         /// <summary>
-        /// Clamped to [minValue, maxValue]; a change raises onValueChanged.
+        /// Clamped to [0, maxValue]; a change raises onValueChanged.
         /// </summary>
         public float value
         {
             get { return _value; }
             set
             {
-                float clamped = System.Math.Clamp(value, minValue, System.Math.Max(minValue, _max_value));
+                float clamped = System.Math.Clamp(value, 0, System.Math.Max(0, _max_value));
                 if (_value == clamped)
                 {
                     return;
