@@ -200,9 +200,41 @@ public class RuleTests
         int count = Tribe.TotalCount;
 
         Tribe.Init(MiniJson.jsonDecode(saved) as Hashtable);
-        Assert.Equal(saved, MiniJson.jsonEncode(Tribe.Pack()));
+        Assert.Equal(Sorted(saved), Sorted(MiniJson.jsonEncode(Tribe.Pack())));
         Assert.Equal(count, Tribe.TotalCount);
         Assert.Equal(2, Tribe.PolicyInfo.GetPolicy(3));
         Assert.Equal(1, Tribe.SocialInfo.GetSocial(1).IsAlly);
+    }
+
+    /// <summary>
+    /// The saved data again with every object's keys in order, so two saves of the same data read
+    /// alike whatever order their Hashtables keep.
+    /// </summary>
+    private static string Sorted(string saved)
+    {
+        return MiniJson.jsonEncode(SortKeys(MiniJson.jsonDecode(saved)));
+    }
+
+    private static object SortKeys(object json)
+    {
+        if (json is IDictionary)
+        {
+            SortedDictionary<string, object> sorted = new SortedDictionary<string, object>(System.StringComparer.Ordinal);
+            foreach (DictionaryEntry entry in (IDictionary)json)
+            {
+                sorted[(string)entry.Key] = SortKeys(entry.Value);
+            }
+            return sorted;
+        }
+        if (json is IList)
+        {
+            ArrayList list = new ArrayList();
+            foreach (object item in (IList)json)
+            {
+                list.Add(SortKeys(item));
+            }
+            return list;
+        }
+        return json;
     }
 }
