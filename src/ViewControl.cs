@@ -52,6 +52,7 @@ public class ViewControl : MonoBehaviour
     {
         // clear
         RecordText.text = string.Empty;
+        _record_dict.Clear();
 
         // load
         RefreshWork(false);

@@ -131,6 +131,24 @@ public class SlipTests
     }
 
     [Fact]
+    public void NewGamesChronicleHoldsNoEntryOfThePreviousTribe()
+    {
+        Host host = Game.NewStory();
+        Game.PlayYear(host);
+        Assert.Contains("石部", StageManager.Instance.ViewControl.RecordText.text);
+        Game.Do(host, "ActionControl.OnResetClick");
+        Game.Do(host, "ResetControl.OnWRandomClick");
+        Engine.Run(0.5f);
+        Game.Do(host, "CreateManager.OnSkipClick");
+        Game.Do(host, "enter NameInput 岩");
+        Game.Do(host, "CreateManager.OnJoinClick");
+        Game.Do(host, "ActionControl.OnWorkClick");
+        Engine.Run(0.5f);
+        Assert.Contains("第十四年", StageManager.Instance.ViewControl.RecordText.text);
+        Assert.DoesNotContain("石部", StageManager.Instance.ViewControl.RecordText.text);
+    }
+
+    [Fact]
     public void OfferingsLastToTheEndOfTheYear()
     {
         Host host = Game.NewStory();
