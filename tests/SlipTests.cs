@@ -116,10 +116,12 @@ public class SlipTests
     }
 
     [Fact]
-    public void NewGameStartsWithoutThePreviousGamesFightRecords()
+    public void NewGameStartsWithoutThePreviousGamesFightRecordsOrChronicle()
     {
         Host host = Game.NewStory();
+        Game.PlayYear(host);
         Tribe.FightInfo.AddWin(1, 2);
+        Assert.Contains("石部", StageManager.Instance.ViewControl.RecordText.text);
         Game.Do(host, "ActionControl.OnResetClick");
         Game.Do(host, "ResetControl.OnWRandomClick");
         Engine.Run(0.5f);
@@ -128,20 +130,6 @@ public class SlipTests
         Game.Do(host, "CreateManager.OnJoinClick");
         Assert.Equal("岩", Tribe.Name.Value);
         Assert.Equal(0, Tribe.FightInfo.TotalCount);
-    }
-
-    [Fact]
-    public void NewGamesChronicleHoldsNoEntryOfThePreviousTribe()
-    {
-        Host host = Game.NewStory();
-        Game.PlayYear(host);
-        Assert.Contains("石部", StageManager.Instance.ViewControl.RecordText.text);
-        Game.Do(host, "ActionControl.OnResetClick");
-        Game.Do(host, "ResetControl.OnWRandomClick");
-        Engine.Run(0.5f);
-        Game.Do(host, "CreateManager.OnSkipClick");
-        Game.Do(host, "enter NameInput 岩");
-        Game.Do(host, "CreateManager.OnJoinClick");
         Game.Do(host, "ActionControl.OnWorkClick");
         Engine.Run(0.5f);
         Assert.Contains("第十四年", StageManager.Instance.ViewControl.RecordText.text);
