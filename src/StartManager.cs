@@ -12,7 +12,7 @@ public class StartManager : MonoBehaviour {
 	
 	public void OnStotyClick(){
 		SoundControl.Instance.PlayEffect( "ui_btn2" );
-		// Only story mode loads a saved game here; endless mode always starts a new game.
+		// Loads the story save, or starts a new game when there is none; endless mode does the same with its own save.
 		GameControl.Instance.SetMode( GameMode.Story );
 		InitData();
 	}
@@ -20,7 +20,7 @@ public class StartManager : MonoBehaviour {
 	public void OnEndlessClick(){
 		SoundControl.Instance.PlayEffect( "ui_btn2" );
 		GameControl.Instance.SetMode( GameMode.Endless );
-		GameControl.Instance.ChangeView( GameView.Create, 0 );
+		InitData();
 	}
 	
 	public void OnAchievClick(){

@@ -38,18 +38,30 @@ public class SlipTests
     }
 
     [Fact]
-    public void EndlessStartsANewGameInEndlessMode()
+    public void EndlessStartsANewGameInEndlessModeAndResumesItsOwnSave()
     {
         Host host = Game.Start();
         Game.Do(host, "StartManager.OnEndlessClick");
         Assert.NotNull(Game.Shown<CreateManager>());
         Game.Do(host, "CreateManager.OnSkipClick");
-        Game.Do(host, "enter NameInput 石");
+        Game.Do(host, "enter NameInput 岩");
         Game.Do(host, "CreateManager.OnJoinClick");
         Assert.NotNull(Game.Shown<StageManager>());
         Assert.Equal(GameMode.Endless, GameControl.Instance.GameMode);
+        Game.PlayYear(host);
         Assert.True(PlayerPrefs.HasKey("Eldtl-1"));
         Assert.False(PlayerPrefs.HasKey("Story"));
+
+        Game.Do(host, "ActionControl.OnReturnClick");
+        Game.Do(host, "StartManager.OnEndlessClick");
+        Assert.NotNull(Game.Shown<StageManager>());
+        Assert.Equal("岩", Tribe.Name.Value);
+        Assert.Equal(15, StageManager.Instance.TimeManager.CurrentYear);
+
+        Game.Do(host, "ActionControl.OnReturnClick");
+        Game.Do(host, "StartManager.OnStotyClick");
+        Assert.NotNull(Game.Shown<CreateManager>());
+        Assert.True(PlayerPrefs.HasKey("Eldtl-1"));
     }
 
     [Fact]
