@@ -47,6 +47,8 @@ public class LegendManager
     {
         bool flag = true;
         int count = info.TotalCount;
+        // The first met legend already unlocked, claimed again only when no met legend is new.
+        LegendItem done = null;
 
         //检测是否可以解锁传奇
         foreach (var item in ConfManager.Instance.LegendItem1s)
@@ -71,13 +73,21 @@ public class LegendManager
             //条件同时ok
             if (flag)
             {
+                if (_info.dones.Contains(item.id))
+                {
+                    if (done == null)
+                    {
+                        done = item;
+                    }
+                    continue;
+                }
                 //达成传奇
                 _info.dones.Add(item.id);
                 return item;
             }
         }
 
-        return null;
+        return done;
     }
 
     //加载数据

@@ -168,7 +168,7 @@ public class RuleTests
     }
 
     [Fact]
-    public void AchievementsOnlyRiseAndLegendsTakeTheHardestMet()
+    public void AchievementsOnlyRiseAndLegendsTakeTheHardestMetThatIsNew()
     {
         Game.NewStory();
         AchievManager achiev = GameControl.Instance.AchievManager;
@@ -183,6 +183,10 @@ public class RuleTests
         Tribe.MemberInfo.UpdMember(StageManager.Instance.TimeManager.CurrentYear - 20, 20, 20);
         Tribe.TechInfo.AddTech(302, 3, SourceType.Study);
         Tribe.TechInfo.AddTech(303, 3, SourceType.Study);
+        Assert.Equal(3, GameControl.Instance.LegendManager.CalcLegend(Tribe).id);
+        Tribe.TechInfo.AddTech(101, 3, SourceType.Study);
+        Tribe.TechInfo.AddTech(201, 3, SourceType.Study);
+        Assert.Equal(2, GameControl.Instance.LegendManager.CalcLegend(Tribe).id);
         Assert.Equal(3, GameControl.Instance.LegendManager.CalcLegend(Tribe).id);
     }
 
