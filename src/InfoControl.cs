@@ -509,7 +509,7 @@ public class InfoControl : MonoBehaviour
                         }
                         else
                         {
-                            return 1;
+                            return x.Wij < y.Wij ? 1 : 0;
                         }
                     });
                 }

@@ -86,9 +86,7 @@ public class SocialControl : FormControl
             list.Add(data);
         }
         // Dead tribes (Status 0) sink to the bottom, then allies come first, then higher Relation,
-        // then larger Count. The comparator never returns 0: for equal Count it returns 1, and it
-        // even does so when x and y are the same item, so the order of equal tribes is not stable
-        // and List.Sort may be handed an inconsistent comparison.
+        // then larger Count; tribes equal in all four compare as equal.
         list.Sort((SocialData x, SocialData y) => {
             if (x.Status == 0 && y.Status != 0)
             {
@@ -118,7 +116,7 @@ public class SocialControl : FormControl
             {
                 return -1;
             }
-            return 1;
+            return x.Count < y.Count ? 1 : 0;
         });
         foreach (SocialData data in list)
         {

@@ -22,13 +22,12 @@ public class TechControl : FormControl {
 		foreach( TechData data in StageManager.Instance.TribeInfo.TechInfo.TechDict.Values ){
 			list.Add( data );
 		}
-		// Sorted by ascending ID; the comparer never returns 0, which is acceptable only while IDs
-		// in the dictionary are unique.
+		// Sorted by ascending ID.
 		list.Sort( delegate( TechData x, TechData y ){
 			if( x.ID < y.ID ){
 				return -1;
 			}
-			return 1;
+			return x.ID > y.ID ? 1 : 0;
 		} );
 		foreach( TechData data in list ){
 			ShowItem( index, data, ref height );
