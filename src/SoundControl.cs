@@ -123,6 +123,12 @@ public class SoundControl : MonoBehaviour
     // 外部播放音效
     public void PlayEffect(string name)
     {
+        // 音效关闭时不打断音乐
+        if (_can_effct == false)
+        {
+            return;
+        }
+
         _effct_flag = true;
 
         MusicAudio.Stop();
