@@ -34,9 +34,8 @@ namespace TribeMaster.Event
             }
             else
             {
-                // The no-participant branch uses the same "BlindNoPart" text; its slots take the
-                // male then female count of the cohort.
-                string part = string.Format(conf_mgr.ShowInfos["BlindNoPart"], member.MaleCount, member.FemaleCount);
+                // The participant text's slots take the male then female count of the cohort.
+                string part = string.Format(conf_mgr.ShowInfos["BlindPart"], member.MaleCount, member.FemaleCount);
                 string content = string.Format(_popup_info.content, part);
                 _popup_control.SetContent(content).AddButton(_popup_info.second, delegate ()
                 {
@@ -70,8 +69,9 @@ namespace TribeMaster.Event
             // the cohort leaves.
             _tribe_info.TempInfo.AddTemp(back.effect_field, day, 10012, -num);
             int count = member.TotalCount;
-            // Swaps the cohort's sexes: UpdCount takes deltas, so adding (F, M) then leaves the
-            // net change to UpdCount; e.g. 3 male and 5 female gives deltas (5, 3).
+            // Each member takes a partner from outside: UpdCount takes deltas, so adding (F, M)
+            // brings in a man for each woman and a woman for each man; e.g. 3 male and 5 female
+            // gives deltas (5, 3), ending 8 and 8.
             member.UpdCount(member.FemaleCount, member.MaleCount);
             _tribe_info.DoCountChange();
 
