@@ -710,7 +710,7 @@ public class SocialControl : FormControl
             // missing, or the roll misses, the loop stops early, so fewer than count people may be
             // added.
             age = cm.Random(data.down_age, data.up_age + 1);
-            if (data.male_rate < cm.Random(0, 100))
+            if (data.male_rate > cm.Random(0, 100))
             {
                 info.MemberInfo.UpdMember(year - age, 1, 0);
             }

@@ -232,4 +232,32 @@ public class SlipTests
         Assert.NotNull(ending);
         Assert.Equal(ConfManager.Instance.EndingItems[2].desc, ending.DescText.text);
     }
+
+    [Fact]
+    public void BlindDateNamesTheYoungOfMarryingAge()
+    {
+        Host host = Game.NewStory();
+        int birth = StageManager.Instance.TimeManager.CurrentYear - ConfManager.Instance.GlobalInfos["MarryAge"];
+        Tribe.MemberInfo.UpdMember(birth, 3, 5);
+        MemberData member = Tribe.MemberInfo.GetMember(birth);
+        Game.Raise("BlindDate");
+        Assert.Contains(string.Format("族中{0}个男子、{1}个女子到了婚配的年纪。", member.MaleCount, member.FemaleCount), host.Show());
+    }
+
+    [Fact]
+    public void JoiningPeopleAreMenAsOftenAsTheMaleRateSays()
+    {
+        Host host = Game.NewStory();
+        foreach (List<RandomPeople2> rows in ConfManager.Instance.RandomPeople2s.Values)
+        {
+            rows.ForEach(row => row.male_rate = 100);
+        }
+        int year = StageManager.Instance.TimeManager.CurrentYear;
+        System.Func<int> females = () => Enumerable.Range(year - 60, 61).Sum(b => Tribe.MemberInfo.GetMember(b) == null ? 0 : Tribe.MemberInfo.GetMember(b).FemaleCount);
+        int count = Tribe.TotalCount, female = females(), joining = Tribe.SocialInfo.GetSocial(1).Count;
+        Game.Raise("SocialJoin", "id", 1);
+        Game.Do(host, "click 接纳他们");
+        Assert.Equal(count + joining, Tribe.TotalCount);
+        Assert.Equal(female, females());
+    }
 }

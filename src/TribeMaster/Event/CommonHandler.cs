@@ -147,8 +147,8 @@ namespace TribeMaster.Event
                     break;
                 }
                 age = conf_mgr.Random(item.down_age, item.up_age + 1);
-                // Draw above male_rate takes the first slot, at or below it the second.
-                if(item.male_rate < conf_mgr.Random(0, 100))
+                // Draw below male_rate takes the first (male) slot, at or above it the second.
+                if(item.male_rate > conf_mgr.Random(0, 100))
                 {
                     _tribe_info.MemberInfo.UpdMember(curYear - age,1,0);
                 }

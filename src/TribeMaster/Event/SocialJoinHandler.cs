@@ -122,10 +122,9 @@ namespace TribeMaster.Event
                 // The upper bound has +1 added, which makes up_age reachable. For example, a range
                 // of 16 to 30 rolls 16 through 30.
                 age = conf_manager.Random(random_conf.down_age, random_conf.up_age + 1);
-                // A roll at or below male_rate gives a female here. For example, with male_rate
-                // 60, rolls 0–60 take the female branch, so the male share is (99 −
-                // male_rate)/100.
-                if (random_conf.male_rate < conf_manager.Random(0, 100))
+                // A roll below male_rate gives a male. For example, with male_rate 60, rolls 0–59
+                // take the male branch, so the male share is male_rate/100.
+                if (random_conf.male_rate > conf_manager.Random(0, 100))
                 {
                     _tribe_info.MemberInfo.UpdMember(year - age, 1, 0);
                 }
