@@ -44,12 +44,12 @@ public class MarryControl : FormControl
 
         //迁入人才
         FigureItem conf;
-        // Influence is not deducted here; only the chosen figures are added and relations
-        // adjusted.
+        // Each chosen figure is added and paid for with its need_impact from the influence.
         foreach (int fid in _choose_set)
         {
             conf = control.FigureItems[fid];
             info.FigureInfo.AddFigure(conf, _talent_dict[fid]);
+            info.Cimpact.Change(-conf.need_impact);
 
             //调整部落关系
             SocialData item = info.SocialInfo.GetSocial(conf.tribe);

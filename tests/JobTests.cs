@@ -150,8 +150,10 @@ public class JobTests
         Game.Raise("ChiefMarry");
         Game.Do(host, "click 挑选妻子");
         Assert.Contains("熊妹", host.Show());
+        int influence = Tribe.Cimpact.Intv;
         Game.Do(host, "click 熊妹");
         Game.Do(host, "MarryControl.OnConfirmClick");
+        Assert.Equal(influence - ConfManager.Instance.FigureItems.Values.Single(f => f.name == "熊妹").need_impact, Tribe.Cimpact.Intv);
         Engine.Run(0.1f);
         Assert.Contains("石部首领迎娶了熊妹。", StageManager.Instance.ViewControl.RecordText.text);
 
