@@ -153,6 +153,9 @@ public class OfferControl : FormControl
 
         //选择控件
         Toggle toggle = form.Find("Toggle").GetComponent<Toggle>();
+        // The row's old handler is removed before isOn is restored, so it does not count the pick
+        // again.
+        toggle.onValueChanged.RemoveAllListeners();
         // Recorded picks are restored only while room remains; with an allowance of 2 and three
         // recorded, the third stays off.
         if (_use_count < _total_count && _record_set.Contains(conf.id))
@@ -167,7 +170,6 @@ public class OfferControl : FormControl
         {
             toggle.isOn = false;
         }
-        toggle.onValueChanged.RemoveAllListeners();
         toggle.onValueChanged.AddListener((a) =>
         {
             if (!toggle.isOn)

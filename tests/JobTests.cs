@@ -141,6 +141,17 @@ public class JobTests
         string screen = host.Show();
         Assert.Contains("OfferControl/PromptText: 供奉的数量已经达到上限。", screen);
         Assert.Contains("[ ] 献祭五谷", screen);
+
+        Game.Do(host, "OfferControl.OnConfirmClick");
+        Game.Raise("OfferPrompt");
+        Game.Do(host, "click 准备供奉");
+        Game.Do(host, "click 献祭猎物");
+        Game.Do(host, "OfferControl.Close");
+        Game.Raise("OfferPrompt");
+        Game.Do(host, "click 准备供奉");
+        screen = host.Show();
+        Assert.Contains("[x] 献祭猎物", screen);
+        Assert.Contains("OfferControl/SurplusText: 0", screen);
     }
 
     [Fact]
