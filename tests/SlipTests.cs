@@ -260,4 +260,15 @@ public class SlipTests
         Assert.Equal(count + joining, Tribe.TotalCount);
         Assert.Equal(female, females());
     }
+
+    [Fact]
+    public void AnAnnouncedEndOfAllianceEndsItWithNoOutcomeRolled()
+    {
+        Host host = Game.NewStory();
+        Tribe.SocialInfo.GetSocial(1).SetAlly();
+        ConfManager.Instance.SocialBacks.Remove("SocialUnAlly");
+        Game.Raise("SocialUnAlly", "id", 1);
+        Game.Do(host, "click 知道了");
+        Assert.Equal(0, Tribe.SocialInfo.GetSocial(1).IsAlly);
+    }
 }

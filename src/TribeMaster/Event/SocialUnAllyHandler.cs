@@ -36,16 +36,15 @@ namespace TribeMaster.Event
 
         void OnClick(int handle, SocialData data)
         {
-            // When no outcome is rolled, the alliance stays in place, because SetUnally is skipped
-            // as well.
+            // The alliance the popup announced ends even when no outcome is rolled, and before
+            // HandleBack applies the outcome's effects.
+            data.SetUnally();
             Conf.SocialBack back_conf = RandomBack(handle);
             if (back_conf == null)
             {
                 OnClick();
                 return;
             }
-            // The alliance is dropped before HandleBack applies the outcome's effects.
-            data.SetUnally();
             HandleBack(back_conf, data);
             _notice_control.Show(delegate
             {
