@@ -59,10 +59,11 @@ public class EventManager : IEventManager
             _handle_event = _use_event_queue.Dequeue();
             EventHandler handler = GetEventHandler(_handle_event._name);
             // Events with no registered handler are dropped and logged, and the loop moves on
-            // without waiting.
+            // without waiting; none is left as the current event.
             if (handler == null)
             {
                 Debug.LogWarning("MsgManager:没有找到事件" + _handle_event._name + "对应处理函数");
+                _handle_event = null;
             }
             else
             {

@@ -231,6 +231,7 @@ public class JobTests
     public void ReopenAfterAnInterstitialTakesItsStart()
     {
         Host host = Game.NewStory();
+        Game.Raise("EventWithNoHandler");
         Game.Do(host, "ActionControl.OnResetClick");
         Assert.Contains("插屏重开：人口26~32", host.Show());
         Game.Do(host, "ResetControl.OnZRandomClick");
