@@ -131,6 +131,7 @@ public class ActionControl : MonoBehaviour
         // a new init.
         _panel_record.Clear();
         TribePanel.SetActive(false);
+        CollectPanel.SetActive(false);
         SystemPanel.SetActive(false);
 
         InfoControl info = InfoControl.Instance;

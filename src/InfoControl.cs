@@ -391,10 +391,6 @@ public class InfoControl : MonoBehaviour
     {
         try
         {
-            _ads_list.Clear();
-            _ads_dict.Clear();
-            _rcm_list.Clear();
-
             string cur_app_key = 10001.ToString();
             Hashtable table = MiniJson.jsonDecode(data) as Hashtable;
 
@@ -409,6 +405,11 @@ public class InfoControl : MonoBehaviour
             {
                 return false;
             }
+
+            // 数据有效才替换旧列表
+            _ads_list.Clear();
+            _ads_dict.Clear();
+            _rcm_list.Clear();
 
             if (table.ContainsKey("payflag") == true)
             {

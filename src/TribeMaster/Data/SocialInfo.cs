@@ -117,9 +117,9 @@ namespace TribeMaster.Data
 				repute_conf = conf_manager.GetTribeRepute(social_data.Repute);
 				// The change is a percentage of the population, truncated toward zero. For
 				// example, a roll of 5 with a count of 300 gives 5*300/100 = 15, but a count of 10
-				// gives 0.5, which truncates to 0. The upper bound has no +1 here, unlike in
+				// gives 0.5, which truncates to 0. The +1 makes up_change reachable, as in
 				// AddSocial.
-				value = (int)(conf_manager.Random(repute_conf.down_change, repute_conf.up_change)
+				value = (int)(conf_manager.Random(repute_conf.down_change, repute_conf.up_change + 1)
 							* social_data.Count / 100.0f);
 				social_data.Count += value;
 			}
