@@ -39,8 +39,7 @@ public class FigureControl : FormControl
             list.Add(data);
         }
 
-        // The comparer never returns 0, so it must only compare distinct people; the dictionary
-        // values are distinct, so IDs differ.
+        // Sorted by type, then by ID; a person compared with itself is equal.
         list.Sort((FigureData x, FigureData y) => {
             if (x.Type < y.Type)
             {
@@ -58,7 +57,7 @@ public class FigureControl : FormControl
                 }
                 else
                 {
-                    return 1;
+                    return x.ID > y.ID ? 1 : 0;
                 }
             }
         });

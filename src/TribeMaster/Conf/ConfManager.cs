@@ -1111,13 +1111,12 @@ namespace TribeMaster.Conf
 				OfferItem1s [offerItem.id] = offerItem;
 				OfferItem2s.Add (offerItem);
 				// The list is sorted again after every Add, so it is in grade order once the loop
-				// ends. The comparer never returns 0, so rows with equal grade have no fixed order
-				// between them.
+				// ends. Rows with equal grade compare as equal and have no fixed order between them.
 				OfferItem2s.Sort ((OfferItem x, OfferItem y) => {
 					if (x.grade < y.grade) {
 						return -1;
 					}
-					return 1;
+					return x.grade > y.grade ? 1 : 0;
 				});
 			}
 		}
@@ -1168,7 +1167,7 @@ namespace TribeMaster.Conf
 					if (x.grade < y.grade) {
 						return -1;
 					}
-					return 1;
+					return x.grade > y.grade ? 1 : 0;
 				});
 			}
 		}
@@ -1394,7 +1393,7 @@ namespace TribeMaster.Conf
 					if (x.grade < y.grade) {
 						return -1;
 					}
-					return 1;
+					return x.grade > y.grade ? 1 : 0;
 				});
 			}
 		}
@@ -1430,7 +1429,7 @@ namespace TribeMaster.Conf
 					if (x.grade < y.grade) {
 						return -1;
 					}
-					return 1;
+					return x.grade > y.grade ? 1 : 0;
 				});
 			}
 		}
