@@ -1,4 +1,4 @@
-using Base = System.Collections;
+using System.Collections;
 namespace TribeMaster.Conf {
 	/// <summary>
 	/// Popup text row; key, title and content are required and the rest optional.
@@ -15,7 +15,7 @@ namespace TribeMaster.Conf {
 		public string sound;
 		public string record;
 
-		public PopupInfo(Base::Hashtable table) {
+		public PopupInfo(Hashtable table) {
 			this.key = table["key"].ToString();
 			this.title = table["title"].ToString();
 			this.content = table["content"].ToString();

@@ -1,4 +1,4 @@
-using Base = System.Collections;
+using System.Collections;
 
 namespace TribeMaster.Conf {
 	/// <summary>
@@ -15,7 +15,7 @@ namespace TribeMaster.Conf {
 		public string record1;
 		public string record2;
 
-		public SocialHandle(Base::Hashtable table) {
+		public SocialHandle(Hashtable table) {
 			this.key = table["key"].ToString();
 			this.name = table["name"].ToString();
 			this.limit = int.Parse(table["limit"].ToString());
