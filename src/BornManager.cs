@@ -104,7 +104,7 @@ public class BornManager
         int level = 1;
         // Level is at least 1 and raised only by the achievement effect.
         int active_level = (int)_control.AchievManager.GetEffect(
-            EfficaType.ActiveBornLevel);
+            (int)EffectType.Blevel);
         if (active_level > level)
         {
             level = active_level;

@@ -83,7 +83,7 @@ public class ChildControl : FormControl
     {
         int index = 0;
         TribeInfo info = StageManager.Instance.TribeInfo;
-        List<FigureData> females = info.FigureInfo.GetFigures((int)SocialRank.Wife);
+        List<FigureData> females = info.FigureInfo.GetFigures((int)FigureKind.Wife);
         foreach(FigureData female in females)
         {
             this.ShowWifeItem(index, female);
@@ -162,7 +162,7 @@ public class ChildControl : FormControl
         button.onClick.AddListener(() => 
         {
             FigureData figure_data = info.FigureInfo.AddFigure(info.TimeManager.CurrentYear,
-                conf_man.RandPeopleSex((int)SocialRank.Uncle), (int)SocialRank.Child,
+                conf_man.RandPeopleSex((int)AgeType.Young), (int)FigureKind.Child,
                 field_conf.id, conf_man.Random(section_down, section_up));
             // Both parents and the child are linked so family views see the new child.
             father_data.AddChild(figure_data.ID);

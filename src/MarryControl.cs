@@ -89,7 +89,7 @@ public class MarryControl : FormControl
         //刷新使用数量
         this.ChangeUse(0);
 
-        int ftype = (int)FigureType.Tribe;
+        int ftype = (int)FigureKind.Wife;
         if (control.BornItems.ContainsKey(info.Ident))
         {
             born = control.BornItems[info.Ident];

@@ -197,6 +197,10 @@ namespace TribeMaster.Conf
         /// 基础速度
         /// </summary>
         Bspeed = 17,
+        /// <summary>
+        /// 生育人数
+        /// </summary>
+        BornCount = 18,
 
         /// <summary>
         /// 野胞等级
@@ -321,6 +325,10 @@ namespace TribeMaster.Conf
         /// 医术加成
         /// </summary>
         MedicalR = 10014,
+        /// <summary>
+        /// 生育加成
+        /// </summary>
+        BornCountR = 10018,
 
         /// <summary>
         /// 威望减益
@@ -505,25 +513,6 @@ namespace TribeMaster.Conf
         Snatch = 5,
     }
     /// <summary>
-    /// 成就效果
-    /// </summary>
-    public static class EfficaType
-    {
-        /// <summary>
-        /// 开局等级
-        /// </summary>
-        public const int ActiveBornLevel = (int)EffectType.Blevel;
-    }
-    /// <summary>
-    /// 家族身份(Wife、Child同FigureKind，Uncle为新生儿年龄段)
-    /// </summary>
-    public enum SocialRank
-    {
-        Uncle = 1,
-        Wife = 3,
-        Child = 4
-    }
-    /// <summary>
     /// 性别
     /// </summary>
     public static class Sex
@@ -540,26 +529,5 @@ namespace TribeMaster.Conf
         Joiner = 3,
         Healer = 4,
         Searcher = 5
-    }
-    /// <summary>
-    /// 生育效果
-    /// </summary>
-    public enum KeyEffect
-    {
-        /// <summary>
-        /// 生育人数
-        /// </summary>
-        BORN_FEMALE_COUNT = 18,
-        /// <summary>
-        /// 生育加成
-        /// </summary>
-        BORN_ADD_RATE = 10018
-    }
-    /// <summary>
-    /// 年龄段(SectionAges的键)
-    /// </summary>
-    public enum SectionType
-    {
-        FERTILITY = 2
     }
 }

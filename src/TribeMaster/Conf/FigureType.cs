@@ -6,11 +6,6 @@ namespace TribeMaster.Conf {
 	/// </summary>
 	public class FigureType {
 
-		/// <summary>
-		/// 其他部落的人物(可迎娶)
-		/// </summary>
-		public const int Tribe = 3;
-
 		public int type;
 		public string name;
 

@@ -44,9 +44,9 @@ namespace TribeMaster.Data
             get
             {
                 int limit = 0;
-                int add_count = (int)_tribe_info.GetEffect((int)KeyEffect.BORN_FEMALE_COUNT);
+                int add_count = (int)_tribe_info.GetEffect((int)EffectType.BornCount);
                 int current = _tribe_info.TimeManager.CurrentYear;
-                SectionAge conf = ConfManager.Instance.SectionAges[(int)SectionType.FERTILITY];
+                SectionAge conf = ConfManager.Instance.SectionAges[(int)AgeType.Adult];
                 foreach(MemberData member in _member_dict.Values)
                 {
                     limit = current - member.Birth;
@@ -55,7 +55,7 @@ namespace TribeMaster.Data
                         add_count += member.FemaleCount;
                     }
                 }
-                add_count += (int)(add_count * (_tribe_info.GetEffect((int)KeyEffect.BORN_ADD_RATE) / 100f));
+                add_count += (int)(add_count * (_tribe_info.GetEffect((int)EffectType.BornCountR) / 100f));
                 return add_count;
             }
         }
