@@ -34,11 +34,11 @@ namespace TribeMaster.Conf
 		//ShowYear - 年份文字
 		public Dictionary<int, string> ShowYears = new Dictionary<int, string> ();
 
-		//TriggerFixed - 固定事件触发(<30流放)
+		//TriggerFixed - 固定事件触发(固定日期)
 		public List<TriggerFixed> TriggerFixeds = new List<TriggerFixed> ();
-		//TriggerRand1 - 随机事件触发(<30停留)
+		//TriggerRand1 - 随机事件触发(每年随机月份)
 		public List<TriggerRand1> TriggerRand1s = new List<TriggerRand1> ();
-		//TriggerRand2 - 随机事件触发(≥30停留)
+		//TriggerRand2 - 随机事件触发(每月随机日期)
 		public List<TriggerRand2> TriggerRand2s = new List<TriggerRand2> ();
 
 		//TribeName - 部族名称
@@ -90,13 +90,13 @@ namespace TribeMaster.Conf
 		public Dictionary<string, SocialItem> SocialItems = new Dictionary<string, SocialItem> ();
 		//SocialCalc - 交往计算
 		public Dictionary<int, List<SocialCalc>> SocialCalcs = new Dictionary<int, List<SocialCalc>> ();
-		//SocialHelp - 交往帮助【出结果】
+		//SocialHelp - 交往帮助
 		public Dictionary<int, List<SocialHelp>> SocialHelps = new Dictionary<int, List<SocialHelp>> ();
-		//SocialBack - 交往回调【继续干】
+		//SocialBack - 交往回调
 		public Dictionary<string, Dictionary<int, List<SocialBack>>> SocialBacks = new Dictionary<string, Dictionary<int, List<SocialBack>>> ();
 		//SocialAsset - 交往资产
 		public Dictionary<int, SocialAsset> SocialAssets = new Dictionary<int, SocialAsset> ();
-		//SocialHandle - 交往附加选项(武力/生育)
+		//SocialHandle - 交往附加选项(进攻/结盟/解盟)
 		public Dictionary<string, SocialHandle> SocialHandles = new Dictionary<string, SocialHandle> ();
 		//SocialAttack - 交往武力判定
 		public List<SocialAttack> SocialAttacks = new List<SocialAttack> ();
@@ -167,17 +167,17 @@ namespace TribeMaster.Conf
 		//RandomGoods - 物品计算(随机物品)
 		public Dictionary<int, List<RandomGoods>> RandomGoodss = new Dictionary<int, List<RandomGoods>> ();
 
-		//RandomTribe1s - 部族计算(余石/移动次数/物品计算)
+		//RandomTribe1 - 部族计算(名声)
 		public Dictionary<int, List<RandomTribe1>> RandomTribe1s = new Dictionary<int, List<RandomTribe1>> ();
-		//RandomFigure1 - 人物计算(性别)
+		//RandomFigure1 - 人物计算(年龄)
 		public List<RandomFigure1> RandomFigure1s = new List<RandomFigure1> ();
-		//RandomFigure2 - 人物计算(多余食物)
+		//RandomFigure2 - 人物计算(领域)
 		public Dictionary<int, List<RandomFigure2>> RandomFigure2s = new Dictionary<int, List<RandomFigure2>> ();
-		//RandomFigure3 - 人物计算(分开开销)
+		//RandomFigure3 - 人物计算(天赋)
 		public Dictionary<int, List<RandomFigure3>> RandomFigure3s = new Dictionary<int, List<RandomFigure3>> ();
-		//RandomPeople1 - 人数计算(移动人数计算)
+		//RandomPeople1 - 人数计算(人数)
 		public Dictionary<int, List<RandomPeople1>> RandomPeople1s = new Dictionary<int, List<RandomPeople1>> ();
-		//RandomPeople2 - 人数计算(战斗人数计算)
+		//RandomPeople2 - 人数计算(年龄与性别)
 		public Dictionary<int, List<RandomPeople2>> RandomPeople2s = new Dictionary<int, List<RandomPeople2>> ();
 
 		//RandomBeast - 部族猎获信息
