@@ -43,7 +43,7 @@ public class StudyControl : FormControl {
 		foreach( FieldItem item_conf in ConfManager.Instance.FieldItems.Values ){
 			speed = info.GetStudySpeed( item_conf.id );
 			point = info.GetStudyPoint( item_conf.id );
-			tech_conf = info.GetStudyTect( item_conf.id );
+			tech_conf = info.GetStudyTech( item_conf.id );
 			if( speed == 0 || tech_conf == null ){
 				continue;
 			}

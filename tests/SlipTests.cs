@@ -157,7 +157,7 @@ public class SlipTests
         Game.Do(host, "click 准备供奉");
         Game.Do(host, "click 献祭猎物");
         Game.Do(host, "OfferControl.OnConfirmClick");
-        TempData offering = Tribe.TempInfo.TempDict.Last();
+        TempData offering = Tribe.TempInfo.TempList.Last();
         Assert.Equal(3, offering.EffectKey);
         Assert.Equal(305, offering.Days);
     }

@@ -176,8 +176,8 @@ namespace TribeMaster.Data
             float total = 0.0f;
             int left = 0, per = 0, limit = 0;
 
-            // Uses the head count in the third age section as the pool of workers to share out.
-            int max = _tribe_info.GetCount(ConfManager.Instance.SectionAges[2]);
+            // Uses the head count in the adult age section as the pool of workers to share out.
+            int max = _tribe_info.GetCount(ConfManager.Instance.SectionAges[(int)AgeType.Adult]);
             
             foreach (var alloc in _alloc_dict.Values)
             {
@@ -244,7 +244,7 @@ namespace TribeMaster.Data
         protected override void Dayhandle()
         {
             int idx, power;
-            float allp, value;
+            float value;
             FieldItem item;
             FigureData figure;
 
@@ -254,8 +254,8 @@ namespace TribeMaster.Data
             foreach (var alloc in _alloc_dict.Values)
             {
                 item = manager.FieldItems[alloc.Field];
-                // The effect key for a field is its id offset by 1100.
-                idx = alloc.Field + 1100;
+                // The effect key for a field is its id offset by FieldToFigure.
+                idx = alloc.Field + EffectConst.FieldToFigure;
                 // Workers beyond study_limit add no study power.
                 power = alloc.Count > item.study_limit ? item.study_limit : alloc.Count;
                 // Example: effect 50, factor 1.2 and power 10 add 6 points a day.

@@ -367,10 +367,10 @@ namespace TribeMaster.Data
                         // Winners share the losers' total Left equally, with integer division.
                         // Example: 10 split between 3 attackers gives 3 each. The losers give up
                         // all of their Left.
-                        int value2 = d_left / attack_list.Count;
+                        int share = d_left / attack_list.Count;
                         foreach (var attack in attack_list)
                         {
-                            attack.Gain = value2;
+                            attack.Gain = share;
                         }
 
                         foreach (var defense in defense_list)
@@ -381,7 +381,7 @@ namespace TribeMaster.Data
                     // 失败
                     else if (calc.result < 0)
                     {
-                        int value3 = a_left / defense_list.Count;
+                        int share = a_left / defense_list.Count;
                         foreach (var attack in attack_list)
                         {
                             attack.Gain = -attack.Left;
@@ -389,7 +389,7 @@ namespace TribeMaster.Data
 
                         foreach (var defense in defense_list)
                         {
-                            defense.Gain = value3;
+                            defense.Gain = share;
                         }
                     }
                     RecordFight(calc.result, attack_list, defense_list);

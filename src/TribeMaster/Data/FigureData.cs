@@ -148,8 +148,7 @@ namespace TribeMaster.Data
         ////////////
         public bool IsChief()
         {
-            // Type 1 marks the chief.
-            return 1 == _type;
+            return (int)FigureKind.Chief == _type;
         }
 
         /////////////

@@ -68,7 +68,7 @@ namespace TribeMaster.Data
 
         /// <summary>
         /// Adds to the caller's male and female counters rather than resetting them, so several
-        /// ranges can be summed into one total. Sex 0 counts as male and any other value as female.
+        /// ranges can be summed into one total. Sex.Male counts as male and any other value as female.
         /// </summary>
         public int GetCount(SectionAge conf, ref int male, ref int female)
         {
@@ -81,7 +81,7 @@ namespace TribeMaster.Data
                 if (conf.down_limit <= age && conf.up_limit >= age)
                 {
                     ++count;
-                    if (item.Sex == 0)
+                    if (item.Sex == Sex.Male)
                     {
                         ++male;
                     }
@@ -108,7 +108,7 @@ namespace TribeMaster.Data
                 if (current - age == item.Birth)
                 {
                     ++count;
-                    if (item.Sex == 0)
+                    if (item.Sex == Sex.Male)
                     {
                         ++male;
                     }
@@ -214,20 +214,20 @@ namespace TribeMaster.Data
         /// </summary>
         public FigureData AddFigure(int birth, int sex, int type, int fieldt, float fieldv)
         {
-            List<string> weight_list = new List<string>();
+            List<string> name_list = new List<string>();
             foreach (string name in ConfManager.Instance.FigureNames)
             {
                 if (!_name_set.Contains(name))
                 {
-                    weight_list.Add(name);
+                    name_list.Add(name);
                 }
             }
-            if (weight_list.Count == 0)
+            if (name_list.Count == 0)
             {
                 // This assigns the config list itself, not a copy; it is only read here.
-                weight_list = ConfManager.Instance.FigureNames;
+                name_list = ConfManager.Instance.FigureNames;
             }
-            return AddFigure(birth, sex, weight_list[ConfManager.Instance.Random(0, weight_list.Count)], type, fieldt, fieldv);
+            return AddFigure(birth, sex, name_list[ConfManager.Instance.Random(0, name_list.Count)], type, fieldt, fieldv);
         }
 
         /// <summary>
@@ -304,7 +304,7 @@ namespace TribeMaster.Data
         /// Returns the first tech in the field's configured order that the tribe does not have yet,
         /// or null when all are known or the field has none.
         /// </summary>
-        public FieldTech GetStudyTect(int field)
+        public FieldTech GetStudyTech(int field)
 		{
             ConfManager cm = ConfManager.Instance;
             TechInfo ti = _tribe_info.TechInfo;
@@ -359,7 +359,7 @@ namespace TribeMaster.Data
             Dictionary<int, float> delpoints = new Dictionary<int, float>();
             List<FieldTech> fts = new List<FieldTech>();
             // At most one tech per field per day. It is picked at random from the unknown techs
-            // this pool can afford, not necessarily the one GetStudyTect would return.
+            // this pool can afford, not necessarily the one GetStudyTech would return.
             foreach (KeyValuePair<int, float> item in _point_dict)
             {
                 fts.Clear();
@@ -382,7 +382,7 @@ namespace TribeMaster.Data
                 DoNotifyEvent(OnTechInvent, ft.id);
                 // Costs are collected and subtracted after the loop, because changing _point_dict
                 // while enumerating it would throw. Leftover points carry over to the next day.
-                delpoints[item.Key] = (float)ft.expend;
+                delpoints[item.Key] = ft.expend;
             }
             foreach(KeyValuePair<int, float> item in delpoints)
             {

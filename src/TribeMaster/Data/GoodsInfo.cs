@@ -61,16 +61,16 @@ namespace TribeMaster.Data
         /// </summary>
         public int GetImpact()
         {
-            int cout = 0;
+            int count = 0;
             ConfManager cm = ConfManager.Instance;
             foreach (int id in _goods_set)
             {
                 if( cm.GoodsItem1s.ContainsKey(id))
                 {
-                    cout += cm.GoodsItem1s[id].impact;
+                    count += cm.GoodsItem1s[id].impact;
                 }
             }
-            return cout;
+            return count;
         }
 
         /// <summary>

@@ -43,14 +43,14 @@ namespace TribeMaster.Data
         {
             get
             {
-                int limit = 0;
+                int age = 0;
                 int add_count = (int)_tribe_info.GetEffect((int)EffectType.BornCount);
                 int current = _tribe_info.TimeManager.CurrentYear;
                 SectionAge conf = ConfManager.Instance.SectionAges[(int)AgeType.Adult];
                 foreach(MemberData member in _member_dict.Values)
                 {
-                    limit = current - member.Birth;
-                    if(conf.down_limit <= limit && conf.up_limit >= limit)
+                    age = current - member.Birth;
+                    if(conf.down_limit <= age && conf.up_limit >= age)
                     {
                         add_count += member.FemaleCount;
                     }

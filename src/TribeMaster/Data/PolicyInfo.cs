@@ -50,7 +50,6 @@ namespace TribeMaster.Data
         {
             float value = 0;
             PolicyOpt po;
-            ConfManager cm = ConfManager.Instance;
             foreach (KeyValuePair<int, int> item in _policy_dict)
             {
                 // Both indexers throw if a stored policy id or option is not in config.

@@ -95,7 +95,7 @@ namespace TribeMaster.Data
 		protected override void Dayhandle()
 		{
 			// Our own repute picks a relation delta that is applied to every neighbour each day.
-			TribeRepute repute_conf = ConfManager.Instance.GetTribeRepute((int)_tribe_info.Repute.Intv);
+			TribeRepute repute_conf = ConfManager.Instance.GetTribeRepute(_tribe_info.Repute.Intv);
 			foreach(SocialData social_data in _social_dict.Values)
 			{
 				social_data.ChangeRelation(repute_conf.relation);

@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 
-using TribeMaster.Conf;
-
 namespace TribeMaster.Data
 {
 	/// <summary>
@@ -18,7 +16,7 @@ namespace TribeMaster.Data
 			_temp_list = new List<TempData>();
 		}
 
-		public List<TempData> TempDict { get { return _temp_list; } }
+		public List<TempData> TempList { get { return _temp_list; } }
 
 		/// <summary>
 		/// Adding an effect can change power and food, so both are refreshed. Influence is not
@@ -37,7 +35,6 @@ namespace TribeMaster.Data
 		public float GetEffect(int key)
 		{
 			float value = 0.0f;
-			ConfManager conf_manager = ConfManager.Instance;
 			foreach(TempData data in _temp_list)
 			{
 				if(data.EffectKey == key)
@@ -49,7 +46,6 @@ namespace TribeMaster.Data
 		public float GetEffect(int field, int key)
 		{
 			float value = 0.0f;
-			ConfManager conf_manager = ConfManager.Instance;
 			foreach(TempData data in _temp_list)
 			{
 				if(data.EffectKey != key)

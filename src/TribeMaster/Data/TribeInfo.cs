@@ -106,10 +106,10 @@ namespace TribeMaster.Data
 		public ITimeManager TimeManager { get { return _time_manager; } }
 		public int TotalCount { get { return _member_info.TotalCount + _figure_info.TotalCount; } }
 		/// <summary>
-		/// Only age section 2 counts as fighters, and only ordinary members, not figures. CalcPower
-		/// uses the same rule.
+		/// Only the adult age section counts as fighters, and only ordinary members, not figures.
+		/// CalcPower uses the same rule.
 		/// </summary>
-		public int FightCount { get { return _member_info.GetCount(ConfManager.Instance.SectionAges[2]); } }
+		public int FightCount { get { return _member_info.GetCount(ConfManager.Instance.SectionAges[(int)AgeType.Adult]); } }
 
 		public int GetCount(SectionAge conf)
 		{
@@ -159,22 +159,22 @@ namespace TribeMaster.Data
 				rand -= conf.weight;
 			}
 
-			int age = current_year - fig1_conf.age;
-			member = _member_info.GetMember(age);
+			int birth = current_year - fig1_conf.age;
+			member = _member_info.GetMember(birth);
 
-			int talent = conf_manager.GetTribeWisdom((int)_wisdom.Intv).awake_talent;
+			int talent = conf_manager.GetTribeWisdom(_wisdom.Intv).awake_talent;
 			FigureData figure = null;
 			// A man is taken if one exists, otherwise a woman, so the tribe's member count drops
 			// by one. The member itself is not removed.
 			if(member.MaleCount > 0)
 			{
 				member.UpdCount(-1, 0);
-				figure = _figure_info.AddFigure(age, 0, 5, field, talent);
+				figure = _figure_info.AddFigure(birth, 0, (int)FigureKind.People, field, talent);
 			}
 			else
 			{
 				member.UpdCount(0, -1);
-				figure = _figure_info.AddFigure(age, 1, 5, field, talent);
+				figure = _figure_info.AddFigure(birth, 1, (int)FigureKind.People, field, talent);
 			}
 			CalcPower();
 
@@ -208,11 +208,11 @@ namespace TribeMaster.Data
 
 		public float GetObtFood()
 		{
-			// The flat effect is added first, then the percent key (type + 10000) scales the sum.
+			// The flat effect is added first, then the percent key (type + ValueToRate) scales the sum.
 			// For example, a base of 80 plus 20 flat with +10% gives 110. The other growth getters
 			// follow the same pattern.
-			float o_food = CalcTvalue(1001, true) + GetEffect((int)EffectType.Obtfood);
-			o_food += o_food * (GetEffect((int)EffectType.Obtfood + 10000) / 100.0f);
+			float o_food = CalcTvalue((int)EffectType.FoodA, true) + GetEffect((int)EffectType.Obtfood);
+			o_food += o_food * (GetEffect((int)EffectType.Obtfood + EffectConst.ValueToRate) / 100.0f);
 
 			return o_food;
 		}
@@ -227,7 +227,7 @@ namespace TribeMaster.Data
 				u_food += GetCount(age) * age.food;
 			}
 			u_food += GetEffect((int)EffectType.Usefood);
-			u_food += u_food * (GetEffect((int)EffectType.Usefood + 10000) / 100.0f);
+			u_food += u_food * (GetEffect((int)EffectType.Usefood + EffectConst.ValueToRate) / 100.0f);
 
 			return u_food;
 		}
@@ -235,14 +235,14 @@ namespace TribeMaster.Data
 		public float GetCimpactGrow()
 		{
 			float grow = GetEffect((int)EffectType.Cimpact);
-			grow += grow * (GetEffect((int)EffectType.Cimpact + 10000) / 100.0f);
+			grow += grow * (GetEffect((int)EffectType.Cimpact + EffectConst.ValueToRate) / 100.0f);
 			return grow;
 		}
 
 		public float GetReputeGrow()
 		{
 			float grow = GetEffect((int)EffectType.Repute);
-			grow += grow * (GetEffect((int)EffectType.Repute + 10000) / 100.0f);
+			grow += grow * (GetEffect((int)EffectType.Repute + EffectConst.ValueToRate) / 100.0f);
 			return grow;
 		}
 
@@ -256,42 +256,42 @@ namespace TribeMaster.Data
 			SectionFood food_conf = ConfManager.Instance.GetSectionFood(grow / use, (int)_physic.Value);
 			grow = food_conf.physic + GetEffect((int)EffectType.Physic);
 
-			grow += grow * (GetEffect((int)EffectType.Physic + 10000) / 100.0f);
+			grow += grow * (GetEffect((int)EffectType.Physic + EffectConst.ValueToRate) / 100.0f);
 			return grow;
 		}
 
 		public float GetWisdomGrow()
 		{
 			// Wisdom work is not capped by the work limit, unlike food and search.
-			float grow = CalcTvalue(1002, false);
+			float grow = CalcTvalue((int)EffectType.QuizA, false);
 
 			// Divides by the total headcount; an empty tribe yields infinity or NaN.
 			SectionQuiz quiz_conf = ConfManager.Instance.GetSectionQuiz(grow / TotalCount, (int)_wisdom.Value);
 			grow = quiz_conf.wisdom + GetEffect((int)EffectType.Wisdom);
 
-			grow += grow * (GetEffect((int)EffectType.Wisdom + 10000) / 100.0f);
+			grow += grow * (GetEffect((int)EffectType.Wisdom + EffectConst.ValueToRate) / 100.0f);
 			return grow;
 		}
 
 		public float GetSearchGrow()
 		{
 			// Search output is scaled down by 100 before the flat effect is added.
-			float grow = CalcTvalue(1003, true) / 100 + GetEffect((int)EffectType.Search);
-			grow += grow * (GetEffect((int)EffectType.Search + 10000) / 100.0f);
+			float grow = CalcTvalue((int)EffectType.SearchA, true) / 100 + GetEffect((int)EffectType.Search);
+			grow += grow * (GetEffect((int)EffectType.Search + EffectConst.ValueToRate) / 100.0f);
 			return grow;
 		}
 
 		public float GetTrainGrow()
 		{
 			float grow = GetEffect((int)EffectType.Train);
-			grow += grow * (GetEffect((int)EffectType.Train + 10000) / 100.0f);
+			grow += grow * (GetEffect((int)EffectType.Train + EffectConst.ValueToRate) / 100.0f);
 			return grow;
 		}
 
 		public float GetTalentGrow()
 		{
 			float grow = GetEffect((int)EffectType.Talent);
-			grow += grow * (GetEffect((int)EffectType.Talent + 10000) / 100.0f);
+			grow += grow * (GetEffect((int)EffectType.Talent + EffectConst.ValueToRate) / 100.0f);
 			return grow;
 		}
 
@@ -317,7 +317,7 @@ namespace TribeMaster.Data
 			int wlimit = conf.work_limit + (int)GetEffect(conf.id, (int)EffectType.WorkLimit);
 			// The percent bonus is truncated to an int. For example, a limit of 10 with +15% gives
 			// 10 + (int)1.5 = 11.
-			wlimit += (int)(wlimit * (GetEffect(conf.id, (int)EffectType.WorkLimit + 10000) / 100.0f));
+			wlimit += (int)(wlimit * (GetEffect(conf.id, (int)EffectType.WorkLimit + EffectConst.ValueToRate) / 100.0f));
 			return wlimit;
 		}
 
@@ -331,7 +331,7 @@ namespace TribeMaster.Data
 			if(speed == 0.0f)
 				return speed;
 
-			int ptype = etype + 10000;
+			int ptype = etype + EffectConst.ValueToRate;
 			float speed_increase = (1.0f + GetEffect(field, ptype) / 100);
 			return speed * speed_increase;
 		}
@@ -339,11 +339,11 @@ namespace TribeMaster.Data
 		public float GetSpower()
 		{
 			ConfManager conf_manager = ConfManager.Instance;
-			TribePhysic physic_conf = conf_manager.GetTribePhysic((int)_physic.Intv);
-			TribeTrain train_conf = conf_manager.GetTribeTrain((int)_train.Intv);
+			TribePhysic physic_conf = conf_manager.GetTribePhysic(_physic.Intv);
+			TribeTrain train_conf = conf_manager.GetTribeTrain(_train.Intv);
 
 			float spower = physic_conf.single_power;
-			float rate = GetEffect((int)EffectType.Power + 10000) + train_conf.power_ratio;
+			float rate = GetEffect((int)EffectType.Power + EffectConst.ValueToRate) + train_conf.power_ratio;
 			spower += spower * (rate / 100.0f);
 
 			return spower;
@@ -353,7 +353,7 @@ namespace TribeMaster.Data
 		{
 			// 医疗
 			float medical = GetEffect((int)EffectType.Medical);
-			medical += medical * (GetEffect((int)EffectType.Medical + 10000) / 100.0f);
+			medical += medical * (GetEffect((int)EffectType.Medical + EffectConst.ValueToRate) / 100.0f);
 
 			return medical;
 		}
@@ -372,15 +372,15 @@ namespace TribeMaster.Data
 		public void CalcPower()
 		{
 			ConfManager conf_manager = ConfManager.Instance;
-			TribePhysic physic_conf = conf_manager.GetTribePhysic((int)_physic.Intv);
-			TribeTrain train_conf = conf_manager.GetTribeTrain((int)_train.Intv);
+			TribePhysic physic_conf = conf_manager.GetTribePhysic(_physic.Intv);
+			TribeTrain train_conf = conf_manager.GetTribeTrain(_train.Intv);
 
 			// 基础战斗力
-			float power = _member_info.GetCount(conf_manager.SectionAges[2]) * physic_conf.single_power;
+			float power = _member_info.GetCount(conf_manager.SectionAges[(int)AgeType.Adult]) * physic_conf.single_power;
 			// 直接增加战斗力部分
 			power += GetEffect((int)EffectType.Power);
 			// 比例增加战斗力部分
-			float rate = GetEffect((int)EffectType.Power + 10000) + train_conf.power_ratio;
+			float rate = GetEffect((int)EffectType.Power + EffectConst.ValueToRate) + train_conf.power_ratio;
 			power += power * (rate / 100.0f);
 
 			// 更新战斗力
@@ -453,7 +453,7 @@ namespace TribeMaster.Data
 		{
 			int area, wlimit;
 			float value = 0.0f, e_value, ke_value;
-			int epgk_value;
+			int rate_key;
 			foreach(FieldItem fconf in ConfManager.Instance.FieldItems.Values)
 			{
 				e_value = fconf.GetEffect(key);
@@ -462,8 +462,8 @@ namespace TribeMaster.Data
 
 				area = _alloc_info.GetAlloc(fconf.id).Count;
 
-				epgk_value = key + 10000;
-				ke_value = 1.0f + GetEffect(fconf.id, epgk_value) / 100.0f;
+				rate_key = key + EffectConst.ValueToRate;
+				ke_value = 1.0f + GetEffect(fconf.id, rate_key) / 100.0f;
 
 				// With limit set, the worked area is capped at the field's work limit.
 				if(limit)
@@ -518,7 +518,7 @@ namespace TribeMaster.Data
 			ConfManager conf_manager = ConfManager.Instance;
 			int current_year = _time_manager.CurrentYear;
 
-			int birth_year, rand1, sex_male, sex_female;
+			int age, rand1, sex_male, sex_female;
 			List<BornRand> conf_list = conf_manager.BornRands[born_id];
 			int count = 0;
 			// Keeps rolling until exactly member_count members are added. A count of zero or less
@@ -547,10 +547,10 @@ namespace TribeMaster.Data
 					}
 
 					// 确定年龄
-					birth_year = conf_manager.Random(conf.down_age, conf.up_age + 1);
+					age = conf_manager.Random(conf.down_age, conf.up_age + 1);
 
 					// 添加成员
-					_member_info.UpdMember(current_year - birth_year, sex_male, sex_female);
+					_member_info.UpdMember(current_year - age, sex_male, sex_female);
 					count++;
 					break;
 				}
