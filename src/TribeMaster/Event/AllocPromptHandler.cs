@@ -16,7 +16,7 @@ namespace TribeMaster.Event {
             base.OnHandle(info);
 
             _popup_control.AddButton(_popup_info.first, delegate () {
-                    _alloc_control.Show(new UnityAction(OnClick));
+                    _alloc_control.Show(OnClick);
                     _alloc_control.HideClose();
                 })
                 .FinishShow();

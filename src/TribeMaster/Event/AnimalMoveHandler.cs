@@ -78,7 +78,7 @@ namespace TribeMaster.Event {
 
             _tribe_info.MemberInfo.RandReduce(ConfManager.Instance.SectionAges[2], loss_count);
             _tribe_info.AllocInfo.ResetAlloc();
-            _alloc_control.Show(new UnityAction(OnClick));
+            _alloc_control.Show(OnClick);
             _alloc_control.HideClose();
         }
 

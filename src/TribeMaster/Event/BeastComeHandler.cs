@@ -58,7 +58,7 @@ namespace TribeMaster.Event {
             _tribe_info.BeastInfo.AddCome(item_conf.id, count);
 
             _tribe_info.AppendRecord(string.Format(conf.record1, _tribe_info.Name.Value, count, item_conf.effect_desc), false);
-            _notice_control.Show(new UnityAction(OnClick));
+            _notice_control.Show(OnClick);
             _notice_control.SetContent(string.Format(conf.popup1, count, item_conf.effect_desc));
         }
 
@@ -75,7 +75,7 @@ namespace TribeMaster.Event {
             _tribe_info.BeastInfo.AddCome(item_conf.id, count);
 
             _tribe_info.AppendRecord(string.Format(conf.record1, _tribe_info.Name.Value, count, item_conf.effect_desc), false);
-            _notice_control.Show(new UnityAction(OnClick));
+            _notice_control.Show(OnClick);
             _notice_control.SetContent(string.Format(conf.popup1, count, item_conf.effect_desc));
         }
 
@@ -223,7 +223,7 @@ namespace TribeMaster.Event {
 
             _tribe_info.MemberInfo.RandReduce(ConfManager.Instance.SectionAges[2], loss_count);
             _tribe_info.AllocInfo.ResetAlloc();
-            _alloc_control.Show(new UnityAction(OnClick));
+            _alloc_control.Show(OnClick);
             _alloc_control.HideClose();
         }
     }

@@ -17,7 +17,7 @@ namespace TribeMaster.Event {
 
             BeastKind kind_conf = ConfManager.Instance.BeastKinds[item_conf.kind];
             _popup_control.SetContent(string.Format(_popup_info.content, kind_conf.name, item_conf.name))
-                .AddButton(_popup_info.first, new UnityAction(OnClick))
+                .AddButton(_popup_info.first, OnClick)
                 .FinishShow();
 
             _tribe_info.AppendRecord(string.Format(_popup_info.record, kind_conf.name, item_conf.name, _tribe_info.Name.Value), true);

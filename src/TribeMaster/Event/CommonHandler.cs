@@ -69,14 +69,14 @@ namespace TribeMaster.Event
         protected RandomFigure2 GetRandomFigure2()
         {
             ConfManager conf_mgr = ConfManager.Instance;
-            int level = _tribe_info.Fortune.Value;
-            int junior_lv = conf_mgr.GetTribeFortune(level).level;
-            if(!conf_mgr.RandomFigure2s.ContainsKey(junior_lv))
+            int fortune = _tribe_info.Fortune.Value;
+            int fortune_level = conf_mgr.GetTribeFortune(fortune).level;
+            if(!conf_mgr.RandomFigure2s.ContainsKey(fortune_level))
             {
                 return null;
             }
             int num = conf_mgr.Random(0, 100);
-            foreach(RandomFigure2 item in conf_mgr.RandomFigure2s[junior_lv])
+            foreach(RandomFigure2 item in conf_mgr.RandomFigure2s[fortune_level])
             {
                 if(num < item.weight)
                 {
@@ -90,14 +90,14 @@ namespace TribeMaster.Event
         protected RandomFigure3 GetRandomFigure3()
         {
             ConfManager conf_mgr = ConfManager.Instance;
-            int level = _tribe_info.Fortune.Value;
-            int junior_lv = conf_mgr.GetTribeFortune(level).level;
-            if (!conf_mgr.RandomFigure3s.ContainsKey(junior_lv))
+            int fortune = _tribe_info.Fortune.Value;
+            int fortune_level = conf_mgr.GetTribeFortune(fortune).level;
+            if (!conf_mgr.RandomFigure3s.ContainsKey(fortune_level))
             {
                 return null;
             }
             int num = conf_mgr.Random(0, 100);
-            foreach (RandomFigure3 item in conf_mgr.RandomFigure3s[junior_lv])
+            foreach (RandomFigure3 item in conf_mgr.RandomFigure3s[fortune_level])
             {
                 if (num < item.weight)
                 {
@@ -111,14 +111,14 @@ namespace TribeMaster.Event
         protected RandomPeople2 GetRandomPeople2()
         {
             ConfManager conf_mgr = ConfManager.Instance;
-            int level = _tribe_info.Fortune.Value;
-            int junior_lv = conf_mgr.GetTribeFortune(level).level;
-            if (!conf_mgr.RandomPeople2s.ContainsKey(junior_lv))
+            int fortune = _tribe_info.Fortune.Value;
+            int fortune_level = conf_mgr.GetTribeFortune(fortune).level;
+            if (!conf_mgr.RandomPeople2s.ContainsKey(fortune_level))
             {
                 return null;
             }
             int num = conf_mgr.Random(0, 100);
-            foreach (RandomPeople2 item in conf_mgr.RandomPeople2s[junior_lv])
+            foreach (RandomPeople2 item in conf_mgr.RandomPeople2s[fortune_level])
             {
                 if (num < item.weight)
                 {

@@ -39,16 +39,16 @@ namespace TribeMaster.Event
         protected RandomGoods GetRandomGoods(bool social)
         {
             ConfManager conf_mgr = ConfManager.Instance;
-            int level = _tribe_info.Fortune.Value;
-            int junior_lv = conf_mgr.GetTribeFortune(level).level;
-            if(!conf_mgr.RandomGoodss.ContainsKey(junior_lv))
+            int fortune = _tribe_info.Fortune.Value;
+            int fortune_level = conf_mgr.GetTribeFortune(fortune).level;
+            if(!conf_mgr.RandomGoodss.ContainsKey(fortune_level))
             {
                 return null;
             }
             int weights = 0;
             GoodsInfo goods_info = _tribe_info.GoodsInfo;
             List<RandomGoods> list = new List<RandomGoods>();
-            foreach(RandomGoods item in conf_mgr.RandomGoodss[junior_lv])
+            foreach(RandomGoods item in conf_mgr.RandomGoodss[fortune_level])
             {
                 if (!conf_mgr.GoodsItem2s.ContainsKey(item.type))
                 {
@@ -98,14 +98,14 @@ namespace TribeMaster.Event
         {
             int weights = 0;
             ConfManager conf_mgr = ConfManager.Instance;
-            int level = _tribe_info.Fortune.Value;
-            int junior_lv = conf_mgr.GetTribeFortune(level).level;
-            foreach (RandomTribe1 item in conf_mgr.RandomTribe1s[junior_lv])
+            int fortune = _tribe_info.Fortune.Value;
+            int fortune_level = conf_mgr.GetTribeFortune(fortune).level;
+            foreach (RandomTribe1 item in conf_mgr.RandomTribe1s[fortune_level])
             {
                 weights += item.weight;
             }
             int num = conf_mgr.Random(0, weights);
-            foreach (RandomTribe1 item in conf_mgr.RandomTribe1s[junior_lv])
+            foreach (RandomTribe1 item in conf_mgr.RandomTribe1s[fortune_level])
             {
                 if (num < item.weight)
                 {
@@ -143,14 +143,14 @@ namespace TribeMaster.Event
         protected RandomFigure2 GetRandomFigure2()
         {
             ConfManager conf_mgr = ConfManager.Instance;
-            int level = _tribe_info.Fortune.Value;
-            int junior_lv = conf_mgr.GetTribeFortune(level).level;
-            if (!conf_mgr.RandomFigure2s.ContainsKey(junior_lv))
+            int fortune = _tribe_info.Fortune.Value;
+            int fortune_level = conf_mgr.GetTribeFortune(fortune).level;
+            if (!conf_mgr.RandomFigure2s.ContainsKey(fortune_level))
             {
                 return null;
             }
             int num = conf_mgr.Random(0, 100);
-            foreach (RandomFigure2 item in conf_mgr.RandomFigure2s[junior_lv])
+            foreach (RandomFigure2 item in conf_mgr.RandomFigure2s[fortune_level])
             {
                 if (num < item.weight)
                 {
@@ -164,14 +164,14 @@ namespace TribeMaster.Event
         protected RandomFigure3 GetRandomFigure3()
         {
             ConfManager conf_mgr = ConfManager.Instance;
-            int level = _tribe_info.Fortune.Value;
-            int junior_lv = conf_mgr.GetTribeFortune(level).level;
-            if (!conf_mgr.RandomFigure3s.ContainsKey(junior_lv))
+            int fortune = _tribe_info.Fortune.Value;
+            int fortune_level = conf_mgr.GetTribeFortune(fortune).level;
+            if (!conf_mgr.RandomFigure3s.ContainsKey(fortune_level))
             {
                 return null;
             }
             int num = conf_mgr.Random(0, 100);
-            foreach (RandomFigure3 item in conf_mgr.RandomFigure3s[junior_lv])
+            foreach (RandomFigure3 item in conf_mgr.RandomFigure3s[fortune_level])
             {
                 if (num < item.weight)
                 {
@@ -185,14 +185,14 @@ namespace TribeMaster.Event
         protected RandomPeople1 GetRandomPeople1()
         {
             ConfManager conf_mgr = ConfManager.Instance;
-            int level = _tribe_info.Fortune.Value;
-            int junior_lv = conf_mgr.GetTribeFortune(level).level;
-            if (!conf_mgr.RandomPeople1s.ContainsKey(junior_lv))
+            int fortune = _tribe_info.Fortune.Value;
+            int fortune_level = conf_mgr.GetTribeFortune(fortune).level;
+            if (!conf_mgr.RandomPeople1s.ContainsKey(fortune_level))
             {
                 return null;
             }
             int num = conf_mgr.Random(0, 100);
-            foreach (RandomPeople1 item in conf_mgr.RandomPeople1s[junior_lv])
+            foreach (RandomPeople1 item in conf_mgr.RandomPeople1s[fortune_level])
             {
                 if (num < item.weight)
                 {
@@ -210,16 +210,16 @@ namespace TribeMaster.Event
         protected RandomBeast GetRandomBeast()
         {
             ConfManager conf_mgr = ConfManager.Instance;
-            int level = _tribe_info.Fortune.Value;
-            int junior_lv = conf_mgr.GetTribeFortune(level).level;
-            if (!conf_mgr.RandomBeasts.ContainsKey(junior_lv))
+            int fortune = _tribe_info.Fortune.Value;
+            int fortune_level = conf_mgr.GetTribeFortune(fortune).level;
+            if (!conf_mgr.RandomBeasts.ContainsKey(fortune_level))
             {
                 return null;
             }
             int weights = 0;
             BeastInfo beast_info = _tribe_info.BeastInfo;
             List<RandomBeast> list = new List<RandomBeast>();
-            foreach (RandomBeast item in conf_mgr.RandomBeasts[junior_lv])
+            foreach (RandomBeast item in conf_mgr.RandomBeasts[fortune_level])
             {
                 if (!conf_mgr.BeastItem2s.ContainsKey(item.kind))
                 {
@@ -229,9 +229,9 @@ namespace TribeMaster.Event
                 {
                     continue;
                 }
-                foreach (BeastItem goods in conf_mgr.BeastItem2s[item.kind])
+                foreach (BeastItem beast in conf_mgr.BeastItem2s[item.kind])
                 {
-                    if (!beast_info.IsOccur(goods.id))
+                    if (!beast_info.IsOccur(beast.id))
                     {
                         list.Add(item);
                         weights += item.weight;

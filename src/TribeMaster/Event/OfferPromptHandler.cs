@@ -14,13 +14,13 @@ namespace TribeMaster.Event {
         protected override void OnHandle(EventInfo info) {
             base.OnHandle(info);
 
-            _popup_control.AddButton(_popup_info.first, new UnityAction(OnClick))
-                .AddButton(_popup_info.second, new UnityAction(OnHoldClick))
+            _popup_control.AddButton(_popup_info.first, OnClick)
+                .AddButton(_popup_info.second, OnHoldClick)
                 .FinishShow();
         }
 
         private void OnHoldClick() {
-            _offer_control.Show(new UnityAction(OnClick));
+            _offer_control.Show(OnClick);
         }
     }
 }
