@@ -11,10 +11,10 @@ namespace TribeMaster.Event
 
         protected override void OnWork()
         {
-            // Prompts only when section 2 holds more people than are currently allocated, i.e.
-            // some are idle.
-            int over_age = _tribe_info.GetCount(Conf.ConfManager.Instance.SectionAges[2]);
-            if(over_age > _tribe_info.AllocInfo.TotalCount)
+            // Prompts only when the adult section holds more people than are currently allocated,
+            // i.e. some are idle.
+            int adult_count = _tribe_info.GetCount(Conf.ConfManager.Instance.SectionAges[(int)Conf.AgeType.Adult]);
+            if(adult_count > _tribe_info.AllocInfo.TotalCount)
             {
                 EventInfo info = _event_manager.AllocEvent();
                 info._name = "AllocPrompt";

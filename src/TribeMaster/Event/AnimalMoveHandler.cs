@@ -76,7 +76,7 @@ namespace TribeMaster.Event {
                 return;
             }
 
-            _tribe_info.MemberInfo.RandReduce(ConfManager.Instance.SectionAges[2], loss_count);
+            _tribe_info.MemberInfo.RandReduce(ConfManager.Instance.SectionAges[(int)AgeType.Adult], loss_count);
             _tribe_info.AllocInfo.ResetAlloc();
             _alloc_control.Show(OnClick);
             _alloc_control.HideClose();

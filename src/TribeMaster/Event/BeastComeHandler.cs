@@ -148,14 +148,14 @@ namespace TribeMaster.Event {
             BeastKind kind_conf = ConfManager.Instance.BeastKinds[item_conf.kind];
 
             if (fight_calc.result > 0) {
-                GameControl.Instance.AchievManager.AddStat(7, 1);
+                GameControl.Instance.AchievManager.AddStat((int)AchievStat.Kill, 1);
 
                 if (kind_conf.ident < 0) {
-                    GameControl.Instance.AchievManager.AddStat(8, 1);
+                    GameControl.Instance.AchievManager.AddStat((int)AchievStat.Kill1, 1);
                 } else if (kind_conf.ident > 0) {
-                    GameControl.Instance.AchievManager.AddStat(9, 1);
+                    GameControl.Instance.AchievManager.AddStat((int)AchievStat.Kill2, 1);
                 } else {
-                    GameControl.Instance.AchievManager.AddStat(10, 1);
+                    GameControl.Instance.AchievManager.AddStat((int)AchievStat.Kill3, 1);
                 }
 
                 _tribe_info.BeastInfo.AddDeath(item_conf.id);
@@ -221,7 +221,7 @@ namespace TribeMaster.Event {
                 return;
             }
 
-            _tribe_info.MemberInfo.RandReduce(ConfManager.Instance.SectionAges[2], loss_count);
+            _tribe_info.MemberInfo.RandReduce(ConfManager.Instance.SectionAges[(int)AgeType.Adult], loss_count);
             _tribe_info.AllocInfo.ResetAlloc();
             _alloc_control.Show(OnClick);
             _alloc_control.HideClose();

@@ -67,7 +67,7 @@ namespace TribeMaster.Event
             float num = GetEffectNum(member);
             // Penalty lasts for the rest of the year; the sign is negative here and positive when
             // the cohort leaves.
-            _tribe_info.TempInfo.AddTemp(back.effect_field, day, 10012, -num);
+            _tribe_info.TempInfo.AddTemp(back.effect_field, day, (int)EffectType.ObtfoodR, -num);
             int count = member.TotalCount;
             // Each member takes a partner from outside: UpdCount takes deltas, so adding (F, M)
             // brings in a man for each woman and a woman for each man; e.g. 3 male and 5 female
@@ -132,7 +132,7 @@ namespace TribeMaster.Event
             HandleBack(back);
             int day = GetEffectDay();
             float num = GetEffectNum(member);
-            _tribe_info.TempInfo.AddTemp(back.effect_field, day, 10012, num);
+            _tribe_info.TempInfo.AddTemp(back.effect_field, day, (int)EffectType.ObtfoodR, num);
             int count = member.TotalCount;
             // Negative deltas empty the cohort entirely; count is read first so the record and
             // notice still show how many left.
@@ -172,11 +172,11 @@ namespace TribeMaster.Event
 
         private float GetEffectNum(MemberData member)
         {
-            // Effect strength scales with the cohort's share of section 2: e.g. 5 members out of
-            // 50 gives 5 * 200 / 50 = 20. A zero section 2 count would divide by zero in float,
+            // Effect strength scales with the cohort's share of the adult section: e.g. 5 members
+            // out of 50 gives 5 * 200 / 50 = 20. A zero adult count would divide by zero in float,
             // giving infinity.
             float num = member.TotalCount * 200;
-            num = num / _tribe_info.GetCount(ConfManager.Instance.SectionAges[2]);
+            num = num / _tribe_info.GetCount(ConfManager.Instance.SectionAges[(int)AgeType.Adult]);
             return num;
         }
     }

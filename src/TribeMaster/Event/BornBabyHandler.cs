@@ -35,9 +35,9 @@ namespace TribeMaster.Event
             int year = _tribe_info.TimeManager.CurrentYear;
             for(int i = 0;i < count; i++)
             {
-                // Each baby's sex is drawn separately; sex 0 adds one to the first count of
+                // Each baby's sex is drawn separately; a boy adds one to the first count of
                 // UpdMember.
-                if(conf_mgr.RandPeopleSex(1) == 0)
+                if(conf_mgr.RandPeopleSex((int)AgeType.Young) == Sex.Male)
                 {
                     _tribe_info.MemberInfo.UpdMember(year, 1, 0);
                 }

@@ -11,13 +11,13 @@ namespace TribeMaster.Event
         }
 
         /// <summary>
-        /// Queues at most one event, as soon as any kind-3 figure has fewer children than the
+        /// Queues at most one event, as soon as any wife has fewer children than the
         /// active child_count limit.
         /// </summary>
         protected override void OnWork()
         {
             int max = GameControl.Instance.ActiveManager.GetFuncInfo("child_count");
-            List<FigureData> list = _tribe_info.FigureInfo.GetFigures(3);
+            List<FigureData> list = _tribe_info.FigureInfo.GetFigures((int)FigureKind.Wife);
             foreach(FigureData item in list)
             {
                 if(item.Childs.Count < max)

@@ -32,8 +32,8 @@ namespace TribeMaster.Event
 
         private void OnChosenClick()
         {
-            // Figures of kind 3 picked in the marry panel; none chosen finishes without a record.
-            List<FigureData> figures = _tribe_info.FigureInfo.GetFigures(3);
+            // Wives picked in the marry panel; none chosen finishes without a record.
+            List<FigureData> figures = _tribe_info.FigureInfo.GetFigures((int)FigureKind.Wife);
             if (figures.Count == 0)
             {
                 OnClick();

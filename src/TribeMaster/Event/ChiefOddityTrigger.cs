@@ -28,7 +28,7 @@ namespace TribeMaster.Event
                 {
                     // The achievement stat and the oddity record are only updated when the event
                     // actually fires.
-                    GameControl.Instance.AchievManager.AddStat(3, 1);
+                    GameControl.Instance.AchievManager.AddStat((int)AchievStat.Oddity, 1);
                     _tribe_info.RecordInfo.AddOddity(oid);
 
                     EventInfo info = _event_manager.AllocEvent();

@@ -30,11 +30,11 @@ namespace TribeMaster.Event
                 }
 
                 ConfManager cmanager = ConfManager.Instance;
-                // Birth year is the current year minus the configured age; the fixed 5 and the sex
-                // argument 2 are passed as they stand.
+                // Birth year is the current year minus the configured age; the seeker joins as one
+                // of the people, with a sex drawn from the adult section's male rate.
                 FigureData fitem = _tribe_info.FigureInfo.AddFigure(
                                    _tribe_info.TimeManager.CurrentYear - conf1.age,
-                                   cmanager.RandPeopleSex(2), 5, conf2.field, 
+                                   cmanager.RandPeopleSex((int)AgeType.Adult), (int)FigureKind.People, conf2.field, 
                                    cmanager.Random(conf3.down_talent, conf3.up_talent + 1));
 
                 EventInfo info = _event_manager.AllocEvent();

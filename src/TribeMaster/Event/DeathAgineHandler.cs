@@ -30,7 +30,7 @@ namespace TribeMaster.Event
 
         protected void OnClick(int limit, int count)
         {
-            SectionAge senior = ConfManager.Instance.SectionAges[3];
+            SectionAge senior = ConfManager.Instance.SectionAges[(int)AgeType.Old];
             // Random deaths among seniors up to limit take the rest of count after subtracting
             // those above limit, who are removed outright next. E.g. count 7 with 3 above limit
             // gives 4 random deaths.

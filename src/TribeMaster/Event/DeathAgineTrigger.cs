@@ -21,7 +21,7 @@ namespace TribeMaster.Event
             }
 
             int count = 0;
-            SectionAge senior = conf_mgr.SectionAges[3];
+            SectionAge senior = conf_mgr.SectionAges[(int)AgeType.Old];
             int total = _tribe_info.MemberInfo.GetCount(senior.down_limit, death_agine.age_limit);
             // Each senior up to age_limit dies with death_rate percent chance; all older seniors
             // are added as certain deaths.

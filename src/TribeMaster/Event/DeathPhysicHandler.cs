@@ -20,9 +20,8 @@ namespace TribeMaster.Event
             base.OnHandle(info);
             int type = int.Parse(info._args["type"].ToString());
             int count = int.Parse(info._args["count"].ToString());
-            // Section 2 deaths remove workers, so that case forces reallocation and has no timed
-            // close.
-            if(type != 2)
+            // Adult deaths remove workers, so that case forces reallocation and has no timed close.
+            if(type != (int)AgeType.Adult)
             {
                 _popup_control.SetContent(string.Format(_popup_info.content, count)).AddButton(_popup_info.first, delegate ()
                 {

@@ -28,15 +28,15 @@ namespace TribeMaster.Event
                 return;
             }
 
-            // Sections are tried in order 3, 1, 2; the first non-empty one is hit and can_count is
-            // capped by its size.
-            int type = 3;
+            // Sections are tried in order old, young, adult; the first non-empty one is hit and
+            // can_count is capped by its size.
+            int type = (int)AgeType.Old;
             if (!AgeHandle(type, ref can_count))
             {
-                type = 1;
+                type = (int)AgeType.Young;
                 if (!AgeHandle(type, ref can_count))
                 {
-                    type = 2;
+                    type = (int)AgeType.Adult;
                     if (!AgeHandle(type, ref can_count))
                     {
                         return;

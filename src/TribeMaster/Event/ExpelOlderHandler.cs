@@ -22,12 +22,12 @@ namespace TribeMaster.Event
 
 
         /// <summary>
-        /// Removes every member in the SectionAges[3] band and adds them to the death count; the
+        /// Removes every member in the old age band and adds them to the death count; the
         /// count is read before the removal, while they are still present.
         /// </summary>
         protected override void OnClick()
         {
-            SectionAge conf = ConfManager.Instance.SectionAges[3];
+            SectionAge conf = ConfManager.Instance.SectionAges[(int)AgeType.Old];
             int count = _tribe_info.MemberInfo.GetCount(conf);
             _tribe_info.MemberInfo.AllRemove(conf);
             _tribe_info.MemberInfo.DeathCount += count;

@@ -55,14 +55,15 @@ namespace TribeMaster.Event
             info._args["id"] = conf2.id;
             _event_manager.AppendEvent(info);
 
-			// Types 1 and 2 count toward achievement stats 5 and 6; any other type adds no stat.
+			// Types 1 and 2 count toward the Goods1 and Goods2 achievement stats; any other
+			// type adds no stat.
 			switch (conf2.type)
 			{
 			case 1:
-				GameControl.Instance.AchievManager.AddStat(5, 1);
+				GameControl.Instance.AchievManager.AddStat((int)AchievStat.Goods1, 1);
 				break;
 			case 2:
-				GameControl.Instance.AchievManager.AddStat(6, 1);
+				GameControl.Instance.AchievManager.AddStat((int)AchievStat.Goods2, 1);
 				break;
 			}
         }

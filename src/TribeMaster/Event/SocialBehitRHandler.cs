@@ -48,8 +48,8 @@ namespace TribeMaster.Event {
 						// can act on this tribe.
 						HandleBack (conf, data);
 						data.Count -= count;
-						// Only the agree path raises achievement stat 4.
-						GameControl.Instance.AchievManager.AddStat (4, 1);
+						// Only the agree path raises the Help achievement stat.
+						GameControl.Instance.AchievManager.AddStat ((int)AchievStat.Help, 1);
 						_tribe_info.AppendRecord (string.Format (conf.record1, _tribe_info.Name.Value, data.Name), false);
 						// The notice and its 5-unit timeout both end the event through OnClick, so
 						// neither path leaves it open.

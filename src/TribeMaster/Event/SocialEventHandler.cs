@@ -143,7 +143,7 @@ namespace TribeMaster.Event
 
 
         /// <summary>
-        /// contain=true picks an existing figure of kind 5 whose field has a social value; false
+        /// contain=true picks an existing figure of the people kind whose field has a social value; false
         /// creates and adds a new figure from the three random configs.
         /// </summary>
         protected FigureData RandomFigure(bool contain)
@@ -152,10 +152,10 @@ namespace TribeMaster.Event
             if (contain)
             {
                 List<FigureData> figures = new List<FigureData>();
-                foreach (FigureData conf in _tribe_info.FigureInfo.GetFigures(5))
+                foreach (FigureData data in _tribe_info.FigureInfo.GetFigures((int)FigureKind.People))
                 {
-                    if (mgr.FieldItems[conf.Fieldt].social > 0)
-                        figures.Add(conf);
+                    if (mgr.FieldItems[data.Fieldt].social > 0)
+                        figures.Add(data);
                 }
 
                 if (figures.Count > 0)
@@ -172,7 +172,7 @@ namespace TribeMaster.Event
             // The birth year is the current year minus the rolled age, so the new figure starts at
             // that age.
             FigureData figure = _tribe_info.FigureInfo.AddFigure(_tribe_info.TimeManager.CurrentYear - conf1.age,
-                mgr.RandPeopleSex(2), 5, conf2.field, mgr.Random(conf3.down_talent, conf3.up_talent + 1));
+                mgr.RandPeopleSex((int)AgeType.Adult), (int)FigureKind.People, conf2.field, mgr.Random(conf3.down_talent, conf3.up_talent + 1));
             return figure;
         }
 

@@ -41,7 +41,7 @@ namespace TribeMaster.Event {
 						}
 						// The achievement stat is counted only on agreement and only after a
 						// configured outcome exists.
-						GameControl.Instance.AchievManager.AddStat (4, 1);
+						GameControl.Instance.AchievManager.AddStat ((int)AchievStat.Help, 1);
 						HandleBack (back_conf);
 						// Relations move in opposite directions by the same amount, so agreeing
 						// costs favour with the attacker and gains it with the defender.

@@ -93,12 +93,12 @@ namespace TribeMaster.Event
         }
 
         /// <summary>
-        /// kind 1 is treated as a failed or skipped ad and only shows a prompt; any other kind
+        /// A failed or skipped ad (AdvertType.Failed) only shows a prompt; any other kind
         /// rolls outcome list 2 without applying any member loss.
         /// </summary>
         private void AdsCallback(int kind, int handle, BehitItem conf)
         {
-            if (kind == 1)
+            if (kind == (int)AdvertType.Failed)
             {
                 _popup_control.SetPrompt(ConfManager.Instance.ShowInfos["OfferError2"]);
                 return;
