@@ -47,7 +47,7 @@ namespace TribeMaster.Event {
                 return;
             }
 
-            int count = HandleBack(conf);
+            int days = HandleBack(conf);
 
             AnimalMove result = CalcResult();
             if(result == null) {
@@ -57,7 +57,7 @@ namespace TribeMaster.Event {
 
             ConfManager conf_mgr = ConfManager.Instance;
             foreach(KeyValuePair<int, float> pair in result.effects) {
-                _tribe_info.TempInfo.AddTemp(conf.effect_field, count, pair.Key, pair.Value);
+                _tribe_info.TempInfo.AddTemp(conf.effect_field, days, pair.Key, pair.Value);
             }
 
             int loss_count = (_tribe_info.FightCount * conf_mgr.Random(result.down_loss, result.up_loss + 1)) / 100;
@@ -67,7 +67,7 @@ namespace TribeMaster.Event {
             _notice_control.Show(delegate () {
                 OnNoticeClick(loss_count);
             });
-            _notice_control.SetContent(string.Format(conf.popup1, loss_desc, count));
+            _notice_control.SetContent(string.Format(conf.popup1, loss_desc, days));
         }
 
         private void OnNoticeClick(int loss_count) {

@@ -34,13 +34,13 @@ namespace TribeMaster.Event
         {
             ConfManager conf_mgr = ConfManager.Instance;
             BeastInfo beast_info = _tribe_info.BeastInfo;
-            RandomBeast random_goods = GetRandomBeast();
-            if(random_goods == null)
+            RandomBeast random_beast = GetRandomBeast();
+            if(random_beast == null)
             {
                 return -1;
             }
             List<int> enableids = new List<int>();
-            foreach(BeastItem item in conf_mgr.BeastItem2s[random_goods.kind])
+            foreach(BeastItem item in conf_mgr.BeastItem2s[random_beast.kind])
             {
                 if (!beast_info.IsOccur(item.id))
                 {

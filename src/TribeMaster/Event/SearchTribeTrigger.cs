@@ -31,22 +31,22 @@ namespace TribeMaster.Event
             float totalleft = searchtotal - info.UseSearch;
             // Uses the same goods_search cost as the goods search, charged to the social UseSearch
             // counter instead.
-            int searchleft = conf.goods_search;
-            if (totalleft < searchleft)
+            int cost = conf.goods_search;
+            if (totalleft < cost)
                 return;
 
-	        int j, total = 0;
+	        int found, total = 0;
 	        List<TribeLevel> weights = new List<TribeLevel>();
 		    // First pass: a level becomes guaranteed once total search reaches (found + 1) *
 		    // least_find, e.g. least_find 50 with 2 found needs 150. The first such level in
 		    // dictionary order wins at once.
 		    foreach (TribeLevel conf1 in mgr.TribeLevels.Values)
 		    {
-                j = info.LevelCount(conf1.level);
-		        if ((j + 1) * conf1.least_find <= searchtotal)
+                found = info.LevelCount(conf1.level);
+		        if ((found + 1) * conf1.least_find <= searchtotal)
 		        {
 		            SocialData data = info.AddSocial(conf1.level, RandomRepute(conf.level));
-                    info.UseSearch += searchleft;
+                    info.UseSearch += cost;
                     EventInfo eventinfo = _event_manager.AllocEvent();
                     eventinfo._name = "SearchTribe";
                     eventinfo._args["id"] = data.ID;
@@ -56,7 +56,7 @@ namespace TribeMaster.Event
                
                 // Otherwise the level joins the weighted draw only while found * most_find is
                 // still within total search.
-                if (j * conf1.most_find <= searchtotal)
+                if (found * conf1.most_find <= searchtotal)
                 {
                     weights.Add(conf1);
 		            total += conf1.weight;
@@ -73,7 +73,7 @@ namespace TribeMaster.Event
 		        if (count < conf1.weight)
 		        {
 		            SocialData data = info.AddSocial(conf1.level, RandomRepute(conf.level));
-                    info.UseSearch += searchleft;
+                    info.UseSearch += cost;
                     EventInfo eventinfo = _event_manager.AllocEvent();
 		            eventinfo._name = "SearchTribe";
 		            eventinfo._args["id"] = data.ID;

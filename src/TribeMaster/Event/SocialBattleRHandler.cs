@@ -56,23 +56,23 @@ namespace TribeMaster.Event
 			switch ((AssetType)conf.type)
 			{
 			case AssetType.Goods:
-			    GoodsItem conf1 = RandomGoods(contain);
-			    if (conf1 == null)
+			    GoodsItem item = RandomGoods(contain);
+			    if (item == null)
 			        return string.Empty;
 
 			    // Assets are added only for a win; for a loss the caller asks for owned assets and
 			    // nothing is taken away here.
 			    if (!contain)
-					_tribe_info.GoodsInfo.AddGoods(conf1.id, 0);
-				return string.Format(mgr.ShowInfos["AssetDesc"], asset.name, conf1.name);
+					_tribe_info.GoodsInfo.AddGoods(item.id, 0);
+				return string.Format(mgr.ShowInfos["AssetDesc"], asset.name, item.name);
 			case AssetType.Tech:
-				FieldTech conf2 = RandomTech(contain);
-				if (conf2 == null)
+				FieldTech tech = RandomTech(contain);
+				if (tech == null)
 					return string.Empty;
 				
 				if (!contain)
-					_tribe_info.TechInfo.AddTech(conf2.id, conf2.field, TribeMaster.Conf.SourceType.Snatch);
-				return string.Format(mgr.ShowInfos["AssetDesc"], asset.name, conf2.name);
+					_tribe_info.TechInfo.AddTech(tech.id, tech.field, SourceType.Snatch);
+				return string.Format(mgr.ShowInfos["AssetDesc"], asset.name, tech.name);
 			case AssetType.Figure:
 				// A figure created by a win is already added inside RandomFigure.
 				FigureData figure = RandomFigure(contain);

@@ -254,10 +254,10 @@ namespace TribeMaster.Event
 
 		protected FightPack PackData()
 		{
-			int a = _tribe_info.FightCount;
-			int b = _tribe_info.TotalCount;
+			int fight_count = _tribe_info.FightCount;
+			int total_count = _tribe_info.TotalCount;
 			// Own pack: id 0, the non-fighters, the fighters, and the power value.
-			FightPack pack = new FightPack(0, b - a, a, _tribe_info.Power.Intv);
+			FightPack pack = new FightPack(0, total_count - fight_count, fight_count, _tribe_info.Power.Intv);
 			return pack;
 		}
 
@@ -272,8 +272,8 @@ namespace TribeMaster.Event
 		{
 		    // Other tribes field the same share of their people, rounded down, e.g. 40 people at
 		    // 0.25 gives 10 fighters, which also serves as their power.
-		    int a = (int)(data.Count * ratio);
-		    FightPack pack = new FightPack(data.ID, data.Count - a, a, a);
+		    int count = (int)(data.Count * ratio);
+		    FightPack pack = new FightPack(data.ID, data.Count - count, count, count);
 			return pack;
 		}
 

@@ -284,11 +284,11 @@ namespace TribeMaster.Event
             ConfManager conf_manager = ConfManager.Instance;
             List<int> beast_set = new List<int>();
             BeastInfo beast_info = _tribe_info.BeastInfo;
-            foreach (var beast_id in conf_manager.BeastItem2s[type])
+            foreach (var beast_item in conf_manager.BeastItem2s[type])
             {
-                if (!beast_info.IsOccur(beast_id.id))
+                if (!beast_info.IsOccur(beast_item.id))
                 {
-                    beast_set.Add(beast_id.id);
+                    beast_set.Add(beast_item.id);
                 }
             }
             if (beast_set.Count > 0)

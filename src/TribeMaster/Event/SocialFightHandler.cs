@@ -47,19 +47,19 @@ namespace TribeMaster.Event
 
             // Both sides use the player's fighter ratio, not ratios of their own.
             float ratio = FightRatio();
-            FightPack pack1 = PackData(attack_data, ratio);
-            FightPack pack2 = PackData(defense_data, ratio);
-            List<FightPack> packs1 = new List<FightPack>();
-            List<FightPack> packs2 = new List<FightPack>();
-            packs1.Add(pack1);
-            packs2.Add(pack2);
-            FightCalc calc = _tribe_info.FightInfo.CalcFight(packs1, packs2);
+            FightPack attack_pack = PackData(attack_data, ratio);
+            FightPack defense_pack = PackData(defense_data, ratio);
+            List<FightPack> attack_packs = new List<FightPack>();
+            List<FightPack> defense_packs = new List<FightPack>();
+            attack_packs.Add(attack_pack);
+            defense_packs.Add(defense_pack);
+            FightCalc calc = _tribe_info.FightInfo.CalcFight(attack_packs, defense_packs);
 
             // Only the two other tribes' counts change; the player's own people stay the same.
-            string desc1 = SettleData(attack_data, pack1, calc.attack_desc);
-            string desc2 = SettleData(defense_data, pack2, calc.defense_desc);
-            _tribe_info.AppendRecord(string.Format(conf.record1, calc.result_desc, attack_data.Name, desc1,
-                defense_data.Name, desc2), false);
+            string attack_desc = SettleData(attack_data, attack_pack, calc.attack_desc);
+            string defense_desc = SettleData(defense_data, defense_pack, calc.defense_desc);
+            _tribe_info.AppendRecord(string.Format(conf.record1, calc.result_desc, attack_data.Name, attack_desc,
+                defense_data.Name, defense_desc), false);
 
             base.OnClick();
 		}

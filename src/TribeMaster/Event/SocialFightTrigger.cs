@@ -21,9 +21,8 @@ namespace TribeMaster.Event
             SocialCalc calc = null;
             string name = "SocialFight";
             ConfManager conf_manager = ConfManager.Instance;
-            List<SocialData> ids = new List<SocialData>();
+            List<SocialData> targets = new List<SocialData>();
             
-            int year = _tribe_info.TimeManager.CurrentYear;
             foreach (var item in _tribe_info.SocialInfo.SocialDict.Values)
             {
                 if (!CanSocial(item, true, true))
@@ -37,47 +36,47 @@ namespace TribeMaster.Event
                 {
                     continue;
                 }
-                ids.Clear();
+                targets.Clear();
                 level = conf_manager.GetTribeLevel(item.Count).level;
-                foreach (var ano_item in _tribe_info.SocialInfo.SocialDict.Values)
+                foreach (var target in _tribe_info.SocialInfo.SocialDict.Values)
                 {
-                    if (ano_item == item || !CanSocial(ano_item, false, true))
+                    if (target == item || !CanSocial(target, false, true))
                     {
                         continue;
                     }
                     // The target's level must be at least other_limit below the attacker's. For
                     // example, with other_limit 0, equal or weaker tribes qualify.
-                    if (level - conf_manager.GetTribeLevel(ano_item.Count).level < calc.other_limit)
+                    if (level - conf_manager.GetTribeLevel(target.Count).level < calc.other_limit)
                     {
                         continue;
                     }
-                    ids.Add(ano_item);
+                    targets.Add(target);
                 }
                 // The action and repute cost is spent only when a target exists, so a failed
                 // search costs nothing.
-                if (ids.Count > 0)
+                if (targets.Count > 0)
                 {
                     HandleData(item, calc);
-                    SocialData ano_item = ids[conf_manager.Random(0, ids.Count)];
+                    SocialData defense_item = targets[conf_manager.Random(0, targets.Count)];
                     // A target whose relation is at least resort_limit produces "SocialFightR",
                     // which carries no helper and no help roll.
-                    if (ano_item.Relation >= calc.resort_limit)
+                    if (defense_item.Relation >= calc.resort_limit)
                     {
                         EventInfo resort_info = _event_manager.AllocEvent();
                         resort_info._name = "SocialFightR";
                         resort_info._args["attack_id"] = item.ID;
-                        resort_info._args["defense_id"] = ano_item.ID;
+                        resort_info._args["defense_id"] = defense_item.ID;
                         _event_manager.AppendEvent(resort_info);
                     }
                     else
                     {
-                        SocialData help_item = RandomHelper(calc.id, item, ano_item);
+                        SocialData help_item = RandomHelper(calc.id, item, defense_item);
                         if (help_item == null)
                         {
                             EventInfo help_info = _event_manager.AllocEvent();
                             help_info._name = "SocialFight";
                             help_info._args["attack_id"] = item.ID;
-                            help_info._args["defense_id"] = ano_item.ID;
+                            help_info._args["defense_id"] = defense_item.ID;
                             _event_manager.AppendEvent(help_info);
                         }
                         else
@@ -85,7 +84,7 @@ namespace TribeMaster.Event
                             EventInfo help_info = _event_manager.AllocEvent();
                             help_info._name = "SocialFightH";
                             help_info._args["attack_id"] = item.ID;
-                            help_info._args["defense_id"] = ano_item.ID;
+                            help_info._args["defense_id"] = defense_item.ID;
                             help_info._args["help_id"] = help_item.ID;
                             _event_manager.AppendEvent(help_info);
                         }

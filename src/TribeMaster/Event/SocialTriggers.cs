@@ -21,7 +21,6 @@ namespace TribeMaster.Event
         protected override void OnWork()
         {
             string key = "SocialBehit";
-            ConfManager conf = ConfManager.Instance;
             BehitItem behit_conf = RandomBehit();
             // No disaster kind is left to choose, so no tribe can threaten this turn.
             if (behit_conf == null) { return; }
@@ -81,12 +80,11 @@ namespace TribeMaster.Event
         /// Returns the first other tribe whose help roll succeeds, or null when none does; the
         /// false passed to CanSocial loosens the check used for the threatening tribe.
         /// </summary>
-        private SocialData RandomHelper(int id, SocialData behit_item)
+        private SocialData RandomHelper(int id, SocialData behit_data)
         {
-            ConfManager conf = ConfManager.Instance;
             foreach (SocialData data in _tribe_info.SocialInfo.SocialDict.Values)
             {
-                if (data == behit_item) { continue; }
+                if (data == behit_data) { continue; }
                 if (!CanSocial(data, false)) { continue; }
                 SocialHelp calc_conf = CalcHelp(id, data.Repute);
                 if (calc_conf == null) { continue; }
@@ -104,10 +102,10 @@ namespace TribeMaster.Event
         private int RandomLoss(SocialData data)
         {
             ConfManager conf = ConfManager.Instance;
-            BehitLoss value = RandomLoss(data.Count);
+            BehitLoss loss_conf = RandomLoss(data.Count);
             // No loss table for this tribe's size means no loss.
-            if (value == null) { return 0; }
-            return data.Count * conf.Random(value.down_loss, value.up_loss + 1) / 100;
+            if (loss_conf == null) { return 0; }
+            return data.Count * conf.Random(loss_conf.down_loss, loss_conf.up_loss + 1) / 100;
         }
     }
 
@@ -405,7 +403,6 @@ namespace TribeMaster.Event
         protected override void OnWork()
         {
             string key = "SocialUnAlly";
-            ConfManager conf = ConfManager.Instance;
             foreach (SocialData data in _tribe_info.SocialInfo.SocialDict.Values)
             {
                 if (data.IsAlly == 0) { continue; }
@@ -438,7 +435,6 @@ namespace TribeMaster.Event
         protected override void OnWork()
         {
             string key = "SocialAlly";
-            ConfManager conf = ConfManager.Instance;
             foreach (SocialData data in _tribe_info.SocialInfo.SocialDict.Values)
             {
                 if (data.IsAlly > 0) { continue; }
@@ -467,14 +463,13 @@ namespace TribeMaster.Event
 
         /// <summary>
         /// An invasion comes from a weaker tribe: the player must be at least other_limit levels
-        /// above it. year is read but not used in what follows.
+        /// above it.
         /// </summary>
         protected override void OnWork()
         {
             int level = 0;
             string key = "SocialJoin";
             ConfManager conf = ConfManager.Instance;
-            int year = _tribe_info.TimeManager.CurrentYear;
             int local_level = conf.GetTribeLevel(_tribe_info.TotalCount).level;
             foreach (SocialData data in _tribe_info.SocialInfo.SocialDict.Values)
             {
@@ -554,7 +549,6 @@ namespace TribeMaster.Event
         {
             int goods_id;
             string key = "SocialSeekM";
-            ConfManager conf = ConfManager.Instance;
             foreach (SocialData data in _tribe_info.SocialInfo.SocialDict.Values)
             {
                 if (!CanSocial(data, offen: false)) { continue; }
