@@ -167,7 +167,7 @@ public class AdsControl : MonoBehaviour
         try
         {
             // count
-            CallUmeng.Instance.AdGain(3);
+            CallUmeng.Instance.AdGain((int)AdvertType.Insert);
 
             // conf
             List<string> platform_list = InfoControl.Instance.AdsList2;
@@ -175,12 +175,12 @@ public class AdsControl : MonoBehaviour
             {
                 foreach (var advert in _advert_dict.Values)
                 {
-                    if (advert.ShowInsert(new AdCallback(delegate (string name, AdvertType type)
+                    if (advert.ShowInsert(delegate (string name, AdvertType type)
                     {
                         DoCallback(call, name, type);
-                    })))
+                    }))
                     {
-                        CallUmeng.Instance.AdShow(3);
+                        CallUmeng.Instance.AdShow((int)AdvertType.Insert);
                         return true;
                     }
                 }
@@ -191,12 +191,12 @@ public class AdsControl : MonoBehaviour
                 {
                     if (_advert_dict.ContainsKey(platform))
                     {
-                        if (_advert_dict[platform].ShowInsert(new AdCallback(delegate (string name, AdvertType type)
+                        if (_advert_dict[platform].ShowInsert(delegate (string name, AdvertType type)
                         {
                             DoCallback(call, name, type);
-                        })))
+                        }))
                         {
-                            CallUmeng.Instance.AdShow(3);
+                            CallUmeng.Instance.AdShow((int)AdvertType.Insert);
                             return true;
                         }
                     }
@@ -219,7 +219,7 @@ public class AdsControl : MonoBehaviour
         try
         {
             // count
-            CallUmeng.Instance.AdGain(4);
+            CallUmeng.Instance.AdGain((int)AdvertType.Reward);
 
             // conf
             List<string> platform_list = InfoControl.Instance.AdsList2;
@@ -227,12 +227,12 @@ public class AdsControl : MonoBehaviour
             {
                 foreach (var advert in _advert_dict.Values)
                 {
-                    if (advert.ShowReward(new AdCallback(delegate (string name, AdvertType type)
+                    if (advert.ShowReward(delegate (string name, AdvertType type)
                     {
                         DoCallback(call, name, type);
-                    })))
+                    }))
                     {
-                        CallUmeng.Instance.AdShow(4);
+                        CallUmeng.Instance.AdShow((int)AdvertType.Reward);
                         return true;
                     }
                 }
@@ -243,12 +243,12 @@ public class AdsControl : MonoBehaviour
                 {
                     if (_advert_dict.ContainsKey(platform))
                     {
-                        if (_advert_dict[platform].ShowReward(new AdCallback(delegate (string name, AdvertType type)
+                        if (_advert_dict[platform].ShowReward(delegate (string name, AdvertType type)
                         {
                             DoCallback(call, name, type);
-                        })))
+                        }))
                         {
-                            CallUmeng.Instance.AdShow(4);
+                            CallUmeng.Instance.AdShow((int)AdvertType.Reward);
                             return true;
                         }
                     }
@@ -271,7 +271,7 @@ public class AdsControl : MonoBehaviour
         {
             // 激励
             // count
-            CallUmeng.Instance.AdGain(4);
+            CallUmeng.Instance.AdGain((int)AdvertType.Reward);
 
             // conf
             List<string> platform_list = InfoControl.Instance.AdsList2;
@@ -279,12 +279,12 @@ public class AdsControl : MonoBehaviour
             {
                 foreach (var advert in _advert_dict.Values)
                 {
-                    if (advert.ShowReward(new AdCallback(delegate (string name, AdvertType type)
+                    if (advert.ShowReward(delegate (string name, AdvertType type)
                     {
                         DoCallback(call, name, type);
-                    })))
+                    }))
                     {
-                        CallUmeng.Instance.AdShow(4);
+                        CallUmeng.Instance.AdShow((int)AdvertType.Reward);
                         return true;
                     }
                 }
@@ -295,12 +295,12 @@ public class AdsControl : MonoBehaviour
                 {
                     if (_advert_dict.ContainsKey(platform))
                     {
-                        if (_advert_dict[platform].ShowReward(new AdCallback(delegate (string name, AdvertType type)
+                        if (_advert_dict[platform].ShowReward(delegate (string name, AdvertType type)
                         {
                             DoCallback(call, name, type);
-                        })))
+                        }))
                         {
-                            CallUmeng.Instance.AdShow(4);
+                            CallUmeng.Instance.AdShow((int)AdvertType.Reward);
                             return true;
                         }
                     }
@@ -309,19 +309,19 @@ public class AdsControl : MonoBehaviour
 
             // 插屏
             // count
-            CallUmeng.Instance.AdGain(3);
+            CallUmeng.Instance.AdGain((int)AdvertType.Insert);
 
             // conf
             if (platform_list.Count == 0)
             {
                 foreach (var advert in _advert_dict.Values)
                 {
-                    if (advert.ShowInsert(new AdCallback(delegate (string name, AdvertType type)
+                    if (advert.ShowInsert(delegate (string name, AdvertType type)
                     {
                         DoCallback(call, name, type);
-                    })))
+                    }))
                     {
-                        CallUmeng.Instance.AdShow(3);
+                        CallUmeng.Instance.AdShow((int)AdvertType.Insert);
                         return true;
                     }
                 }
@@ -332,12 +332,12 @@ public class AdsControl : MonoBehaviour
                 {
                     if (_advert_dict.ContainsKey(platform))
                     {
-                        if (_advert_dict[platform].ShowInsert(new AdCallback(delegate (string name, AdvertType type)
+                        if (_advert_dict[platform].ShowInsert(delegate (string name, AdvertType type)
                         {
                             DoCallback(call, name, type);
-                        })))
+                        }))
                         {
-                            CallUmeng.Instance.AdShow(3);
+                            CallUmeng.Instance.AdShow((int)AdvertType.Insert);
                             return true;
                         }
                     }

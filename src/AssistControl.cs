@@ -31,9 +31,8 @@ public class AssistControl : FormControl
 
     public void SetInfo(string key, params object[] args)
     {
-        // The key must exist in AssistItems; a missing key gives a null item and the next line
-        // throws.
-        AssistItem item = ConfManager.Instance.AssistItems[key] as AssistItem;
+        // The key must exist in AssistItems; a missing key throws.
+        AssistItem item = ConfManager.Instance.AssistItems[key];
         this.TitleText.text = item.name;
         // args fill the {0}, {1}... slots of the configured text, so their count and order must
         // match that text.

@@ -22,8 +22,7 @@ public class EventManager : IEventManager
         _use_event_queue = new Queue<EventInfo>();
         _free_event_queue = new Queue<EventInfo>();
         _handler_dict = new Dictionary<string, EventHandler>();
-        _work_task = TaskService.Instance.CreateTask(new TaskService.TaskHandle(WorkThread), 
-                                                     new TaskService.TaskFinished(WorkFinish), false);
+        _work_task = TaskService.Instance.CreateTask(WorkThread, WorkFinish, false);
     }
 
     public void Work()
