@@ -150,7 +150,7 @@ public class AllocControl : FormControl
         _alloc_temp.Clear();
         TribeInfo info = StageManager.Instance.TribeInfo;
         // Only people of the working age group from the section age table are counted as workers.
-        _total_count = info.GetCount(ConfManager.Instance.SectionAges[2]);
+        _total_count = info.GetCount(ConfManager.Instance.SectionAges[(int)AgeType.Adult]);
         TotalText.text = _total_count.ToString();
 
         foreach (FieldItem field in ConfManager.Instance.FieldItems.Values)

@@ -27,7 +27,7 @@ public class GodfControl : FormControl
         else
         {
             AdsControl.Instance.ShowInsert((string name, AdvertType type) => {
-                // The ad type comes back as an int; kind 1 means failure, and any other kind
+                // The ad type comes back as an int; Failed means failure, and any other kind
                 // grants that kind's fortune.
                 Callback((int)type);
             });
@@ -64,9 +64,9 @@ public class GodfControl : FormControl
     {
         ConfManager cmanager = ConfManager.Instance;
         var tinfo = StageManager.Instance.TribeInfo;
-        // AdvertKinds 3 and 4 hold the fortune values shown for the small and big ads.
-        AdvertKind conf1 = cmanager.AdvertKinds[3];
-        AdvertKind conf2 = cmanager.AdvertKinds[4];
+        // The Insert and Reward advert kinds hold the fortune shown for the small and big ads.
+        AdvertKind conf1 = cmanager.AdvertKinds[(int)AdvertType.Insert];
+        AdvertKind conf2 = cmanager.AdvertKinds[(int)AdvertType.Reward];
         ContentText.text = string.Format(cmanager.ShowInfos["GodfDesc"], conf1.fortune, conf2.fortune, 
                                          tinfo.Fortune.Value, tinfo.Fortune.Max);
     }
@@ -79,17 +79,17 @@ public class GodfControl : FormControl
 
     private void Callback(int ad_kind)
     {
-        if (ad_kind == 1)
+        if (ad_kind == (int)AdvertType.Failed)
         {
             ShowPrompt(ConfManager.Instance.ShowInfos["GodfError2"]);
         }
         else
         {
-            StartCoroutine(AysncHandle(ad_kind));
+            StartCoroutine(AsyncHandle(ad_kind));
         }
     }
 
-    private IEnumerator AysncHandle(int ad_kind)
+    private IEnumerator AsyncHandle(int ad_kind)
     {
         // Waits briefly so the ad callback finishes before the panel closes and fortune changes.
         yield return new WaitForSeconds(0.1f);

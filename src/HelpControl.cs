@@ -97,9 +97,9 @@ public class HelpControl : FormControl
         else if (conf.key == "Child")
         {
             var func = control.ActiveFuncs["child_count"];
-            // Achievement effect 52 is passed alongside the base child count so the panel can show
-            // the adjusted value.
-            float rate = GameControl.Instance.AchievManager.GetEffect(52);
+            // The Inherit achievement effect is passed alongside the base child count so the panel
+            // can show the adjusted value.
+            float rate = GameControl.Instance.AchievManager.GetEffect((int)EffectType.Inherit);
             this.AssistControl.SetInfo(conf.key, func.normal_num, rate);
         }
         else if (conf.key == "Offer")

@@ -255,11 +255,11 @@ public class OnfileControl : FormControl
         builder.Append(InfoControl.Instance.SaveUrl);
         //运营编码
         builder.Append("?plat_id=");
-        builder.Append(1);
+        builder.Append(GameConfig.PlatID);
         builder.Append("&chnl_id=");
-        builder.Append(10001);
+        builder.Append(GameConfig.ChnlID);
         builder.Append("&game_id=");
-        builder.Append(10002);
+        builder.Append(GameConfig.GameID);
         //游戏类型
         builder.Append("&mode=");
         builder.Append((int)GameControl.Instance.GameMode);

@@ -12,15 +12,15 @@ public class PeopleControl : FormControl {
 
     public ListControl ListControl; //表单列控件
     public Text TCountText; //总人口文本
-    public Text YDivideText;    //老年划分文本
-    public Text YTCountText;    //老年总数文本
-    public Text YSCountText;    //老年人口文本
+    public Text YDivideText;    //幼童划分文本
+    public Text YTCountText;    //幼童总数文本
+    public Text YSCountText;    //幼童人口文本
     public Text MDivideText;    //壮年划分文本
     public Text MTCountText;    //壮年总数文本
     public Text MSCountText;    //壮年人口文本
-    public Text ODivideText;    //幼童划分文本
-    public Text OTCountText;    //幼童总数文本
-    public Text OSCountText;    //幼童人口文本
+    public Text ODivideText;    //老年划分文本
+    public Text OTCountText;    //老年总数文本
+    public Text OSCountText;    //老年人口文本
 
     public GameObject ListPanel;    //人口详情面板
 
@@ -85,15 +85,15 @@ public class PeopleControl : FormControl {
         
         TCountText.text = info.TotalCount.ToString();   //显示总人口
 
-        // Sections are looked up by keys 1, 2 and 3; each key must exist in SectionAges or the
-        // indexer throws.
-        SectionAge section = ConfManager.Instance.SectionAges[1];
+        // Sections are looked up by the young, adult and old keys; each key must exist in
+        // SectionAges or the indexer throws.
+        SectionAge section = ConfManager.Instance.SectionAges[(int)AgeType.Young];
         count = info.GetCount(section, ref more, ref less);
         YDivideText.text = section.down_limit + "~" + section.up_limit;
         YTCountText.text = string.Format(_t_desc, count);
         YSCountText.text = string.Format(_s_desc, more, less);
 
-        section = ConfManager.Instance.SectionAges[2];
+        section = ConfManager.Instance.SectionAges[(int)AgeType.Adult];
         // GetCount takes more/less by ref, so they are reset between sections to keep one
         // section's values out of the next.
         more = 0;
@@ -103,7 +103,7 @@ public class PeopleControl : FormControl {
         MTCountText.text = string.Format(_t_desc, count);
         MSCountText.text = string.Format(_s_desc, more, less);
 
-        section = ConfManager.Instance.SectionAges[3];
+        section = ConfManager.Instance.SectionAges[(int)AgeType.Old];
         more = 0;
         less = 0;
         count = info.GetCount(section, ref more, ref less);
@@ -138,11 +138,11 @@ public class PeopleControl : FormControl {
         int count = info.FigureInfo.GetCount(age,out male,out female);
         // Members are matched by birth year, e.g. year 120 and age 20 looks up year 100, and their
         // counts are added to the figure counts for that age.
-        MemberData nationama =  info.MemberInfo.GetMember(info.TimeManager.CurrentYear - age);
-        if (nationama != null) {
-            count += nationama.TotalCount;
-            male += nationama.MaleCount;
-            female += nationama.FemaleCount;
+        MemberData member =  info.MemberInfo.GetMember(info.TimeManager.CurrentYear - age);
+        if (member != null) {
+            count += member.TotalCount;
+            male += member.MaleCount;
+            female += member.FemaleCount;
         }
 
         if (count == 0) {

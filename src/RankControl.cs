@@ -173,17 +173,17 @@ public class RankControl : FormControl {
         //请求数据
         StringBuilder url = new StringBuilder();
         url.Append(InfoControl.Instance.RankUrl);
-        url.Append("?plat_id="); url.Append(1);
-        url.Append("&chnl_id="); url.Append(10001);
-        url.Append("&game_id="); url.Append(10002);
+        url.Append("?plat_id="); url.Append(GameConfig.PlatID);
+        url.Append("&chnl_id="); url.Append(GameConfig.ChnlID);
+        url.Append("&game_id="); url.Append(GameConfig.GameID);
         url.Append("&game_mode="); url.Append((int)GameControl.Instance.GameMode);
         url.Append("&rank_type="); url.Append((int)type);
 
         ShadePanel.SetActive(true);
         // Type is captured so a late reply fills the cache for the type it asked for, even after
         // the user switched.
-        HttpService.Instance.AsyncGet(url.ToString(), delegate (bool bl, string str) {
-            Callback(bl,type,str);
+        HttpService.Instance.AsyncGet(url.ToString(), delegate (bool flag, string data) {
+            Callback(flag,type,data);
         });
     }
 

@@ -114,13 +114,13 @@ public class ResetControl : FormControl {
             ShowPrompt(ConfManager.Instance.ShowInfos["ReopenError2"]);
             return;
         }
-        StartCoroutine(AysncHandle(ad_kind));
+        StartCoroutine(AsyncHandle(ad_kind));
     }
 
     /// <summary>
     /// 异步处理
     /// </summary>
-    private IEnumerator AysncHandle(int ad_kind) {
+    private IEnumerator AsyncHandle(int ad_kind) {
         // A short delay before closing and reopening, instead of doing it straight from the click
         // or ad callback.
         yield return new WaitForSeconds(0.1f);

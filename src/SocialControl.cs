@@ -318,8 +318,6 @@ public class SocialControl : FormControl
 
 
         float ratio = FightRatio();
-        // This local is never read; FightRatio and PackData read FightCount themselves.
-        int count = info.FightCount;
         FightPack attack_pack = PackData();
         FightPack defense_pack = PackData(data, ratio);
         attacks.Add(attack_pack);
@@ -571,7 +569,7 @@ public class SocialControl : FormControl
         {
 
             List<FigureData> list = new List<FigureData>();
-            foreach (FigureData figure_data in info.FigureInfo.GetFigures(5))
+            foreach (FigureData figure_data in info.FigureInfo.GetFigures((int)FigureKind.People))
             {
                 if (cm.FieldItems[figure_data.Fieldt].social > 0)
                 {
@@ -594,7 +592,7 @@ public class SocialControl : FormControl
             // to make it inclusive, assuming Random's upper bound is exclusive as at its other
             // uses here.
             FigureData figure_data = info.FigureInfo.AddFigure(info.TimeManager.CurrentYear - figure1.age,
-                cm.RandPeopleSex(2), 5, figure2.field, cm.Random(figure3.down_talent, figure3.up_talent + 1));
+                cm.RandPeopleSex((int)AgeType.Adult), (int)FigureKind.People, figure2.field, cm.Random(figure3.down_talent, figure3.up_talent + 1));
             return figure_data;
         }
         return null;

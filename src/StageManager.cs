@@ -377,8 +377,8 @@ public class StageManager : MonoBehaviour {
 		table[ "type" ] = ( int )type;
 		table[ "id" ] = id;
 		GameControl.Instance.BornManager.AddFinish();
-		// Achievement stat 1 records the tribe's total count at the end.
-		GameControl.Instance.AchievManager.SetStat( 1, _tribe_info.TotalCount );
+		// The People achievement stat records the tribe's total count at the end.
+		GameControl.Instance.AchievManager.SetStat( ( int )AchievStat.People, _tribe_info.TotalCount );
 		GameControl.Instance.ChangeView( GameView.Ending, table );
 	}
 	
