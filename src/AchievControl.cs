@@ -101,15 +101,15 @@ public class AchievControl : FormControl
         //大标题
         TitleText.text = kind.name;
 
-        var control = ConfManager.Instance;
+        var cmanager = ConfManager.Instance;
         int stat = GameControl.Instance.AchievManager.GetStat(kind.stat);
-        string fmt = control.ShowInfos["AchievDesc"];
+        string fmt = cmanager.ShowInfos["AchievDesc"];
 
         // One line per item of the kind: its name, description and the stat against its limit.
         System.Text.StringBuilder builder = new System.Text.StringBuilder();
-        if (control.AchievItem2s.ContainsKey(kind.kind))
+        if (cmanager.AchievItem2s.ContainsKey(kind.kind))
         {
-            foreach (var item in control.AchievItem2s[kind.kind])
+            foreach (var item in cmanager.AchievItem2s[kind.kind])
             {
                 if (builder.Length > 0)
                 {

@@ -232,14 +232,14 @@ public class BattleControl : FormControl
                 int left_count = all_count - use_count;
                 // The loss per round is drawn between a quarter and three quarters of the total,
                 // capped by what is left and at least 1. With a total of 10 and 3 used: 2 to 7.
-                int loss_dwon = all_count / 4;
+                int loss_down = all_count / 4;
                 int loss_up = all_count * 3 / 4;
-                loss_dwon = loss_dwon > left_count ? left_count : loss_dwon;
-                loss_dwon = loss_dwon == 0 ? 1 : loss_dwon;
+                loss_down = loss_down > left_count ? left_count : loss_down;
+                loss_down = loss_down == 0 ? 1 : loss_down;
                 loss_up = loss_up > left_count ? left_count : loss_up;
                 loss_up = loss_up == 0 ? 1 : loss_up;
                 // The upper bound is exclusive, hence +1.
-                int loss_count = manager.Random(loss_dwon, loss_up + 1);
+                int loss_count = manager.Random(loss_down, loss_up + 1);
                 // When the draw uses up all that is left, the tribe is removed so the loop can
                 // end.
                 if (loss_count == left_count)

@@ -100,12 +100,12 @@ public class GameControl : MonoBehaviour
                 SetPanel(StartPanel);
                 break;
             case GameView.Create:
-                // For Create, args must be a boxed int world type; anything else throws here.
-                int worldType = (int)args;
+                // For Create, args must be a boxed int ad kind; anything else throws here.
+                int ad_kind = (int)args;
                 SetPanel(CreatePanel);
                 // Starting a new world deletes the saved game first.
                 _data_manager.DeleteGame();
-                CreateManager.Instance.Init(_born_manager.BuildData(worldType));
+                CreateManager.Instance.Init(_born_manager.BuildData(ad_kind));
                 break;
             case GameView.Stage:
                 SetPanel(StagePanel);

@@ -67,7 +67,7 @@ public class HelpControl : FormControl
     //辅助点击
     public void OnAssistClick(AssistItem conf)
     {
-        var control = ConfManager.Instance;
+        var cmanager = ConfManager.Instance;
         var info = StageManager.Instance.TribeInfo;
 
         // The panel is shown before SetInfo so the values land on a visible panel; unknown keys
@@ -96,7 +96,7 @@ public class HelpControl : FormControl
         }
         else if (conf.key == "Child")
         {
-            var func = control.ActiveFuncs["child_count"];
+            var func = cmanager.ActiveFuncs["child_count"];
             // The Inherit achievement effect is passed alongside the base child count so the panel
             // can show the adjusted value.
             float rate = GameControl.Instance.AchievManager.GetEffect((int)EffectType.Inherit);
@@ -105,8 +105,8 @@ public class HelpControl : FormControl
         else if (conf.key == "Offer")
         {
             System.Text.StringBuilder builder = new System.Text.StringBuilder();
-            string tfmt = control.ShowInfos["FortuneOffer"];
-            foreach (var item in control.TribeFortunes)
+            string tfmt = cmanager.ShowInfos["FortuneOffer"];
+            foreach (var item in cmanager.TribeFortunes)
             {
                 // Each fortune band goes on its own line, so the text starts with a newline before
                 // the first band.
@@ -156,12 +156,12 @@ public class HelpControl : FormControl
         else if (conf.key == "Figure")
         {
             // The study age limit is read with the indexer, so a missing config key throws here.
-            int age = control.GlobalInfos["StudyAgeLimit"];
+            int age = cmanager.GlobalInfos["StudyAgeLimit"];
             this.AssistControl.SetInfo(conf.key, age, info.GetTalentGrow());
         }
         else if (conf.key == "Onfile")
         {
-            var func = control.ActiveFuncs["save_count"];
+            var func = cmanager.ActiveFuncs["save_count"];
             this.AssistControl.SetInfo(conf.key, func.normal_num);
         }
         else

@@ -9,12 +9,10 @@ public class ImageControl : MonoBehaviour
     public Image ShowImage;
     public Sprite[] ShowSprites;
 
-    private int _sprite_index = 0;      // 图片索引
     private Coroutine _show_coroutine;  // 展示协程
 
     private void Awake()
     {
-        _sprite_index = 0;
         _show_coroutine = null;
     }
 

@@ -44,11 +44,11 @@ public class LegendControl : FormControl
     //显示数据
     private void ShowData(ref int index, ref float height)
     {
-        var control = ConfManager.Instance;
+        var cmanager = ConfManager.Instance;
         var manager = GameControl.Instance.LegendManager;
 
         //达成记录
-        foreach (var conf in ConfManager.Instance.LegendItem1s)
+        foreach (var conf in cmanager.LegendItem1s)
         {
             // Two passes over the same config list give the unlocked-first order without sorting.
             if (manager.IsExist(conf.id))
@@ -61,7 +61,7 @@ public class LegendControl : FormControl
         }
 
         //尚未达成
-        foreach (var conf in control.LegendItem1s)
+        foreach (var conf in cmanager.LegendItem1s)
         {
             if (!manager.IsExist(conf.id))
             {
@@ -74,14 +74,14 @@ public class LegendControl : FormControl
     }
 
     //显示项目
-    private void ShowItem(int index, LegendItem conf, bool flag, ref float height)
+    private void ShowItem(int index, LegendItem conf, bool unlocked, ref float height)
     {
         //列表结构
         Transform form = this.ListControl.GetChild(index, "Prefab/LegendItem");
         //文本1
         form.Find("Text1").GetComponent<Text>().text = conf.name;
         //文本2
-        if (flag)
+        if (unlocked)
         {
             // Text3 marks an unlocked row and Text2 a locked one; both are set each time because
             // rows are reused.
@@ -115,10 +115,10 @@ public class LegendControl : FormControl
         //大标题
         TitleText.text = conf.name;
 
-        var control = ConfManager.Instance;
+        var cmanager = ConfManager.Instance;
         int count = conf.tech_limit.Count;
-        string fmt1 = control.ShowInfos["LegendCDesc"];
-        string fmt2 = control.ShowInfos["LegendTDesc"];
+        string fmt1 = cmanager.ShowInfos["LegendCDesc"];
+        string fmt2 = cmanager.ShowInfos["LegendTDesc"];
 
         //文本动作
         System.Text.StringBuilder builder = new System.Text.StringBuilder();
@@ -132,12 +132,12 @@ public class LegendControl : FormControl
         {
             if (i < count -1)
             {
-                builder.Append(string.Format(fmt2, control.FieldTech1s[conf.tech_limit[i]].name));
+                builder.Append(string.Format(fmt2, cmanager.FieldTech1s[conf.tech_limit[i]].name));
                 builder.Append("\n");
             }
             else
             {
-                builder.Append(string.Format(fmt2, control.FieldTech1s[conf.tech_limit[i]].name));
+                builder.Append(string.Format(fmt2, cmanager.FieldTech1s[conf.tech_limit[i]].name));
             }
         }
         

@@ -39,7 +39,7 @@ public class MarryControl : FormControl
     //确定点击
     public void OnConfirmClick()
     {
-        var control = ConfManager.Instance;
+        var cmanager = ConfManager.Instance;
         var info = StageManager.Instance.TribeInfo;
 
         //迁入人才
@@ -47,7 +47,7 @@ public class MarryControl : FormControl
         // Each chosen figure is added and paid for with its need_impact from the influence.
         foreach (int fid in _choose_set)
         {
-            conf = control.FigureItems[fid];
+            conf = cmanager.FigureItems[fid];
             info.FigureInfo.AddFigure(conf, _talent_dict[fid]);
             info.Cimpact.Change(-conf.need_impact);
 
@@ -79,7 +79,7 @@ public class MarryControl : FormControl
         _choose_set.Clear();
         _talent_dict.Clear();
 
-        var control = ConfManager.Instance;
+        var cmanager = ConfManager.Instance;
         var info = StageManager.Instance.TribeInfo;
 
         //获取影响力数量
@@ -90,13 +90,13 @@ public class MarryControl : FormControl
         this.ChangeUse(0);
 
         int ftype = (int)FigureKind.Wife;
-        if (control.BornItems.ContainsKey(info.Ident))
+        if (cmanager.BornItems.ContainsKey(info.Ident))
         {
-            born = control.BornItems[info.Ident];
+            born = cmanager.BornItems[info.Ident];
         }
 
         //刷新数据
-        foreach (var conf in control.FigureItems.Values)
+        foreach (var conf in cmanager.FigureItems.Values)
         {
             if (conf.type == ftype)
             {
@@ -104,11 +104,11 @@ public class MarryControl : FormControl
                 {
                     // With no birth config for this tribe, talent is rolled from 20 up to 100; the
                     // birth range adds 1 to the upper bound so that value can be rolled too.
-                    _talent_dict[conf.id] = control.Random(20, 100);
+                    _talent_dict[conf.id] = cmanager.Random(20, 100);
                 }
                 else
                 {
-                    _talent_dict[conf.id] = control.Random(born.talent[0], born.talent[1] + 1);
+                    _talent_dict[conf.id] = cmanager.Random(born.talent[0], born.talent[1] + 1);
                 }
                 //显示项目
                 this.ShowItem(index, conf);

@@ -42,11 +42,11 @@ public class OfferControl : FormControl
     //辅助点击
     public void OnAssistClick()
     {
-        var control = ConfManager.Instance;
+        var cmanager = ConfManager.Instance;
 
         System.Text.StringBuilder builder = new System.Text.StringBuilder();
-        string tfmt = control.ShowInfos["FortuneOffer"];
-        foreach (var item in control.TribeFortunes)
+        string tfmt = cmanager.ShowInfos["FortuneOffer"];
+        foreach (var item in cmanager.TribeFortunes)
         {
             builder.Append("\n");
             builder.Append(string.Format(tfmt, item.down_fortune, item.up_fortune, item.offer_count));
@@ -61,14 +61,14 @@ public class OfferControl : FormControl
         //添加事件
         _record_set.Clear();
         OfferItem conf;
-        var control = ConfManager.Instance;
+        var cmanager = ConfManager.Instance;
         var info = StageManager.Instance.TribeInfo;
         // Days left in the year, so each chosen effect expires at year end.
         int curr = info.TimeManager.GetSurplusDay();
         foreach (int oid in _choose_set)
         {
             //获取项目
-            conf = control.OfferItem1s[oid];
+            conf = cmanager.OfferItem1s[oid];
             //添加效果
             foreach (var item in conf.effects)
             {
@@ -89,11 +89,11 @@ public class OfferControl : FormControl
 
         //界面显示
         this.PromptText.gameObject.SetActive(false);
-        var control = ConfManager.Instance;
+        var cmanager = ConfManager.Instance;
         var info = StageManager.Instance.TribeInfo;
 
         //获取供奉数量
-        _total_count = control.GetTribeFortune(info.Fortune.Value).offer_count;
+        _total_count = cmanager.GetTribeFortune(info.Fortune.Value).offer_count;
         this.TotalText.text = _total_count.ToString();
 
         //刷新使用数量
@@ -127,9 +127,9 @@ public class OfferControl : FormControl
     //显示数据
     private void ShowData(ref int index, ref float height)
     {
-        var control = ConfManager.Instance;
+        var cmanager = ConfManager.Instance;
         var info = StageManager.Instance.TribeInfo;
-        foreach (var conf in control.OfferItem2s)
+        foreach (var conf in cmanager.OfferItem2s)
         {
             //检测人数
             if (conf.figure_field > 0 && !info.FigureInfo.ExistFigure(conf.figure_field))

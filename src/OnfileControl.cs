@@ -172,15 +172,15 @@ public class OnfileControl : FormControl
             data.Count, data.Impact, data.Power);
 
         //上传按钮
-        Button upld = button1.GetComponent<Button>();
-        upld.onClick.RemoveAllListeners();
-        upld.onClick.AddListener(() => {
+        Button upload = button1.GetComponent<Button>();
+        upload.onClick.RemoveAllListeners();
+        upload.onClick.AddListener(() => {
             this.HandleUpload(data);
         });
         //删除按钮
-        Button down = button2.GetComponent<Button>();
-        down.onClick.RemoveAllListeners();
-        down.onClick.AddListener(() => {
+        Button delete = button2.GetComponent<Button>();
+        delete.onClick.RemoveAllListeners();
+        delete.onClick.AddListener(() => {
             this.HandleDelete(ident, form, data);
         });
     }
@@ -188,7 +188,7 @@ public class OnfileControl : FormControl
     //按钮保存
     private void HandleSave(int ident, Transform form)
     {
-        var control = ConfManager.Instance;
+        var cmanager = ConfManager.Instance;
         var info = StageManager.Instance.TribeInfo;
         var manager = GameControl.Instance.OnfileManager;
 
@@ -209,7 +209,7 @@ public class OnfileControl : FormControl
             if (data != null && data.Name == name && data.Count == count
                 && data.Impact == impact && data.Power == power)
             {
-                this.ShowPrompt(control.ShowInfos["SaveError1"]);
+                this.ShowPrompt(cmanager.ShowInfos["SaveError1"]);
                 return;
             }
         }

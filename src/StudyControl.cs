@@ -55,10 +55,10 @@ public class StudyControl : FormControl {
 	void ShowItem( int index, FieldItem item_conf, FieldTech tech_conf, float point, float speed, ref float height ){
 		// Years left are rounded up, e.g. expend 100, point 35, speed 20 gives ceil(3.25) = 4;
 		// speed is never zero here because ShowData skips it.
-		int remind = ( int )System.Math.Ceiling( ( tech_conf.expend - point ) / speed );
+		int remain = ( int )System.Math.Ceiling( ( tech_conf.expend - point ) / speed );
 		Transform tran = ListControl.GetChild( index, "Prefab/StudyItem" );
 		tran.Find( "Text1" ).GetComponent<Text>().text = string.Format( _study_desc1, item_conf.name, tech_conf.name );
-		tran.Find( "Text2" ).GetComponent<Text>().text = string.Format( _study_desc2, remind );
+		tran.Find( "Text2" ).GetComponent<Text>().text = string.Format( _study_desc2, remain );
 		tran.Find( "Text3" ).GetComponent<Text>().text = string.Format( _study_desc3, point, tech_conf.expend, speed );
 		tran.gameObject.SetActive( true );
 		// Each row adds its own height so the list content can be sized to fit.

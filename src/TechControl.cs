@@ -43,10 +43,10 @@ public class TechControl : FormControl {
 	
 	void ShowItem( int index, TechData data, ref float height ){
 		Transform tran = ListControl.GetChild( index, "Prefab/TechItem" );
-		ConfManager eff = ConfManager.Instance;
-		FieldTech conf = eff.FieldTech1s[ data.ID ];
+		ConfManager cmanager = ConfManager.Instance;
+		FieldTech conf = cmanager.FieldTech1s[ data.ID ];
 		tran.Find( "Text1" ).GetComponent<Text>().text = conf.name;
-		tran.Find( "Text2" ).GetComponent<Text>().text = eff.FieldItems[ data.Field ].name;
+		tran.Find( "Text2" ).GetComponent<Text>().text = cmanager.FieldItems[ data.Field ].name;
 		tran.Find( "Text3" ).GetComponent<Text>().text = conf.desc;
 		tran.gameObject.SetActive( true );
 		height += tran.GetComponent<RectTransform>().sizeDelta.y;

@@ -10,9 +10,6 @@ public class VersionControl : FormControl
     public Text NewText;
     public Text PromptText;
 
-    // 成员变量
-    private UnityEngine.Events.UnityAction _close_event;
-
     // 生命周期
     private void Awake()
     {
